@@ -1,0 +1,29 @@
+using System;
+using System.Windows;
+using System.Windows.Data;
+
+namespace Gui
+{
+    public class CaseConverter : IValueConverter
+    {
+        public object Convert(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture)
+        {
+            string strValue = value as string;
+            if (strValue != null)
+            {
+                // Uses the binding's culture, so culture-specific casing rules apply.
+                return strValue.ToUpper(culture);
+            }
+            // Null and any non-string value produce this fixed string instead of the input.
+            string junk = @"WTF";
+            value = junk;
+
+            return junk;
+        }
+
+        public object ConvertBack(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture)
+        {
+            return value;
+        }
+    }
+}
