@@ -747,7 +747,7 @@ namespace Gui
 
             if (m_WorkloadReturnedErrorMessage != null)
             {
-                if (UICore.Code.Error.ErrorMessageUtil.IsFocusLostError(m_WorkloadReturnedErrorMessage))
+                if (UICore.Code.Errors.ErrorMessageUtil.IsFocusLostError(m_WorkloadReturnedErrorMessage))
                 {
                     HandleError(new WorkloadError(this, MessageCodeEnum.FocusLostWhileRunning, "Window focus lost while running tests.", m_WorkloadReturnedErrorMessage));
                 }

@@ -1,6 +1,6 @@
 using System;
 using System.Collections.Generic;
-using Futuremark.BenchmarkUtility;
+using Minotec.BenchmarkUtility;
 
 namespace UICore.Code
 {

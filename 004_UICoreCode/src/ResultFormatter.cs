@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Xml;
 using System.Xml.Linq;
-using Futuremark.BenchmarkUtility;
+using Minotec.BenchmarkUtility;
 using Microsoft.Win32;
 
 namespace UICore.Code

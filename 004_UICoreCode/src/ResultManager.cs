@@ -1,5 +1,4 @@
 using System;
-using UICore.Property;
 using UICore.Code;
 using Minotec.BenchmarkUtility;
 using Minotec.BenchmarkUtility.Monitoring;

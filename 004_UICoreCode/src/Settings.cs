@@ -1,7 +1,6 @@
 namespace UICore.Code
 {
     using Minotec.BenchmarkUtility;
-    using Gui.Code;
     using System;
 
     /// <summary>

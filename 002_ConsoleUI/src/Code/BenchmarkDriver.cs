@@ -1,9 +1,9 @@
 using System;
 using System.Collections.Generic;
 using System.Xml;
-using Futuremark.BenchmarkUtility;
+using Minotec.BenchmarkUtility;
 using UICore.Code;
-using UICore.Code.Error;
+using UICore.Code.Errors;
 using System.Reflection;
 using System.Threading;
 using System.IO;

@@ -1,7 +1,7 @@
 using System;
 using System.Text.RegularExpressions;
 
-namespace UICore.Code.Error
+namespace UICore.Code.Errors
 {
     public class ErrorMessageUtil
     {
