@@ -1036,7 +1036,7 @@ namespace UICore.Code
 				bool value = false;
 				// bool.TryParse accepts only "true" or "false" in any letter case, so a stored "1"
 				// or any other text reads as false, as does a missing node.
-				XmlElement element = xml.SelectSingleNode("//setting[name=\"EnableFrameOutput\"]/Value") as XmlElement;
+				XmlElement element = xml.SelectSingleNode("//setting[name=\"" + Id.EnableFrameOutput + "\"]/value") as XmlElement;
 				if (element != null)
 				{
 					bool.TryParse(element.InnerXml, out value);

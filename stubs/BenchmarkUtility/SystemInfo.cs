@@ -55,7 +55,7 @@ namespace Minotec.BenchmarkUtility
                     return line.Substring(line.IndexOf(':') + 1).Trim();
                 }
             }
-            return Environment.GetEnvironmentVariable("PROCESSOR_IDENTIFIER") ?? "Unknown processor";
+            return Environment.GetEnvironmentVariable("PROCESSOR_IDENTIFIER") ?? System.Runtime.InteropServices.RuntimeInformation.OSArchitecture + " processor";
         }
     }
 }
