@@ -5,7 +5,6 @@ using System.Diagnostics;
 using System.Windows;
 using System.Windows.Controls;
 using UICore.Code;
-using Gui.AppLogic;
 using System.Windows.Threading;
 
 namespace Gui

@@ -177,7 +177,7 @@ namespace Gui
                 // A corrupt user config makes this read throw. The file is deleted so it can be
                 // recreated, and the exception is still rethrown. The file name may sit only on
                 // the inner exception.
-                selectedLocale = Settings.Default.App_SelectedLocale;
+                selectedLocale = Properties.Settings.Default.App_SelectedLocale;
             }
             catch (ConfigurationErrorsException e)
             {
@@ -278,8 +278,8 @@ namespace Gui
             Thread.CurrentThread.CurrentCulture = cultureInfo;
             Thread.CurrentThread.CurrentUICulture = cultureInfo;
 
-            Settings.Default.App_SelectedLocale = cultureInfo.Name;
-            Settings.Default.Save();
+            Properties.Settings.Default.App_SelectedLocale = cultureInfo.Name;
+            Properties.Settings.Default.Save();
 
             return true;
         }

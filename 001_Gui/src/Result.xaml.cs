@@ -48,7 +48,7 @@ namespace Gui
 
         public void init(MainWindow window)
         {
-            mainWindow = Window.GetWindow(this) as MainWindow;
+            mainWindow = window;
             m_ResultFormatter = mainWindow.m_ResultFormatter;
             m_ResultManager = mainWindow.m_ResultManager;
         }
@@ -611,12 +611,12 @@ namespace Gui
             this.SetHasResult(true, true);
 
             //Show results as xml window on load
-            if (Settings.Default.Developer_ShowResultsAsXML)
+            if (Properties.Settings.Default.Developer_ShowResultsAsXML)
             {
                 m_ResultFormatter.Format(xdocresult);
                 m_ResultFormatter.View();
             }
-            else if (Settings.Default.Result_IsAutoValidateEnabled)
+            else if (Properties.Settings.Default.Result_IsAutoValidateEnabled)
             {
                 OnlineInstructions onlineInstructions = mainWindow.GetOnlineInstructionsFromSettings();
                 // Auto-validation posts the result without opening it online.

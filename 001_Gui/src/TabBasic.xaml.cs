@@ -34,8 +34,8 @@ namespace Gui
 		public void init(MainWindow window)
 		{
 			// mainWindow stays null until init runs, so the run and upgrade handlers depend on it
-			// being called first. The window is taken from the visual tree, not from the argument.
-			this.mainWindow = Window.GetWindow(this) as MainWindow;
+			// being called first.
+			this.mainWindow = window;
 			InitDemosAndTests();
 			this.initializePanelFader();
 		}

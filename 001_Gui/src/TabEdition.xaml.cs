@@ -14,7 +14,7 @@ namespace Gui
         }
 
         public void init(MainWindow window)
-        { mainWindow = Window.GetWindow(this) as MainWindow; }
+        { mainWindow = window; }
 
         public TabEdition()
         {

@@ -34,9 +34,7 @@ namespace Gui
 
         public void init(MainWindow window)
         {
-            // Requires the control to already be hosted in a MainWindow; otherwise mainWindow is
-            // null and the register, unregister and locale handlers throw.
-            mainWindow = Window.GetWindow(this) as MainWindow;
+            mainWindow = window;
 
             SystemInfoVersionLabel.Text = VersionNumbers.Instance.SystemInfoVersion;
             GUIVersionLabel.Text = VersionNumbers.Instance.UiVersionForGUI;

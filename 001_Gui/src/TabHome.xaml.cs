@@ -15,10 +15,7 @@ namespace Gui
 
         public void init(MainWindow window)
         {
-            // The window argument is ignored and the owner is looked up from the visual tree.
-            // Before this control sits inside a MainWindow the result is null, and
-            // RunBenchmarkMain_Click and RegisterButton_Click both dereference mainWindow.
-            mainWindow = Window.GetWindow(this) as MainWindow;
+            mainWindow = window;
         }
 
         private void OnControlLoaded(object sender, RoutedEventArgs e)

@@ -1,4 +1,5 @@
 using Gui.Code;
+using UICore.Code;
 using Microsoft.Win32;
 using System;
 using System.Globalization;
@@ -12,13 +13,9 @@ namespace Gui
     {
         private MainWindow mainWindow;
 
-        /// <summary>
-        /// The window is taken from the visual tree, not from the argument, so this must run once
-        /// the tab is hosted. Until then the click handlers have no window to call.
-        /// </summary>
         public void init(MainWindow window)
         {
-            mainWindow = Window.GetWindow(this) as MainWindow;
+            mainWindow = window;
         }
 
         public TabProfessional()

@@ -72,14 +72,9 @@ namespace Gui
             }
         }
 
-        /// <summary>
-        /// mainWindow comes from the visual tree, not from the window argument. It is null if the
-        /// control is not hosted in a MainWindow, and the click handlers then have no window to
-        /// call.
-        /// </summary>
         public void init(MainWindow window)
         {
-            mainWindow = Window.GetWindow(this) as MainWindow;
+            mainWindow = window;
             InitDemosAndTests();
 
             UpdateSliderLabels();
@@ -628,15 +623,15 @@ namespace Gui
 
             if (target.Equals(comboBoxResolution9))
             {
-                selectionIndex = Settings.Default.IceStorm_ResolutionSelectedIndex;
+                selectionIndex = Properties.Settings.Default.IceStorm_ResolutionSelectedIndex;
             }
             else if (target.Equals(comboBoxResolution10))
             {
-                selectionIndex = Settings.Default.Slingshot_ResolutionSelectedIndex;
+                selectionIndex = Properties.Settings.Default.Slingshot_ResolutionSelectedIndex;
             }
             else if (target.Equals(comboBoxResolution11)) 
             {
-                selectionIndex = Settings.Default.Duel_ResolutionSelectedIndex;
+                selectionIndex = Properties.Settings.Default.Duel_ResolutionSelectedIndex;
             }
 
             // A stored index that is out of range for this device's list, for example from another
@@ -738,7 +733,7 @@ namespace Gui
                 currentResIndex++;
             }
 
-            Settings.Default.Save();
+            Properties.Settings.Default.Save();
         }
 
         public void SelectTimeStep(int timeStep)
@@ -786,7 +781,7 @@ namespace Gui
             // Only the first panel's box stores its value, truncated: 29.97 is saved as 29.
             if (e.OriginalSource == FixedFps9)
             {
-                Settings.Default.IceStorm_FixedFps = (int)validFps;
+                Properties.Settings.Default.IceStorm_FixedFps = (int)validFps;
             }
             
             SettingChanged();
@@ -800,19 +795,19 @@ namespace Gui
         {
             if (e.OriginalSource == FixedFpsDecrease9)
             {
-                int fixedFps = Settings.Default.IceStorm_FixedFps;
+                int fixedFps = Properties.Settings.Default.IceStorm_FixedFps;
                 fixedFps = fixedFps - 1 < 1 ? 1 : fixedFps - 1;
                 Properties.Settings.Default.IceStorm_FixedFps = fixedFps;
             }
             else if (e.OriginalSource == FixedFpsDecrease10)
             {
-                int fixedFps = Settings.Default.Slingshot_FixedFps;
+                int fixedFps = Properties.Settings.Default.Slingshot_FixedFps;
                 fixedFps = fixedFps - 1 < 1 ? 1 : fixedFps - 1;
                 Properties.Settings.Default.Slingshot_FixedFps = fixedFps;
             }
             else if (e.OriginalSource == FixedFpsDecrease11)
             {
-                int fixedFps = Settings.Default.Duel_FixedFps;
+                int fixedFps = Properties.Settings.Default.Duel_FixedFps;
                 fixedFps = fixedFps - 1 < 1 ? 1 : fixedFps - 1;
                 Properties.Settings.Default.Duel_FixedFps = fixedFps;
             }
@@ -827,19 +822,19 @@ namespace Gui
         {
             if (e.OriginalSource == FixedFpsIncrease9)
             {
-                int fixedFps = Settings.Default.IceStorm_FixedFps;
+                int fixedFps = Properties.Settings.Default.IceStorm_FixedFps;
                 fixedFps = fixedFps + 1 > MAX_FPS ? MAX_FPS : fixedFps + 1;
                 Properties.Settings.Default.IceStorm_FixedFps = fixedFps;
             }
             else if (e.OriginalSource == FixedFpsIncrease10)
             {
-                int fixedFps = Settings.Default.Slingshot_FixedFps;
+                int fixedFps = Properties.Settings.Default.Slingshot_FixedFps;
                 fixedFps = fixedFps + 1 > MAX_FPS ? MAX_FPS : fixedFps + 1;
                 Properties.Settings.Default.Slingshot_FixedFps = fixedFps;
             }
             else if (e.OriginalSource == FixedFpsIncrease11)
             {
-                int fixedFps = Settings.Default.Duel_FixedFps;
+                int fixedFps = Properties.Settings.Default.Duel_FixedFps;
                 fixedFps = fixedFps + 1 > MAX_FPS ? MAX_FPS : fixedFps + 1;
                 Properties.Settings.Default.Duel_FixedFps = fixedFps;
             }
@@ -929,34 +924,34 @@ namespace Gui
         {
             if (FixedFps9 != null && FixedFpsDecrease9 != null && FixedFpsIncrease9 != null)
             {
-                FixedFps9.IsEnabled = Settings.Default.IceStorm_EnableFixedFps;
-                FixedFpsDecrease9.IsEnabled = Settings.Default.IceStorm_EnableFixedFps;
-                FixedFpsIncrease9.IsEnabled = Settings.Default.IceStorm_EnableFixedFps;
-                if (!Settings.Default.IceStorm_EnableFixedFps)
+                FixedFps9.IsEnabled = Properties.Settings.Default.IceStorm_EnableFixedFps;
+                FixedFpsDecrease9.IsEnabled = Properties.Settings.Default.IceStorm_EnableFixedFps;
+                FixedFpsIncrease9.IsEnabled = Properties.Settings.Default.IceStorm_EnableFixedFps;
+                if (!Properties.Settings.Default.IceStorm_EnableFixedFps)
                 {
-                    Settings.Default.IceStorm_FixedFps = 30;
+                    Properties.Settings.Default.IceStorm_FixedFps = 30;
                 }
             }
 
             if (FixedFps10 != null && FixedFpsDecrease10 != null && FixedFpsIncrease10 != null)
             {
-                FixedFps10.IsEnabled = Settings.Default.Slingshot_EnableFixedFps;
-                FixedFpsDecrease10.IsEnabled = Settings.Default.Slingshot_EnableFixedFps;
-                FixedFpsIncrease10.IsEnabled = Settings.Default.Slingshot_EnableFixedFps;
-                if (!Settings.Default.Slingshot_EnableFixedFps)
+                FixedFps10.IsEnabled = Properties.Settings.Default.Slingshot_EnableFixedFps;
+                FixedFpsDecrease10.IsEnabled = Properties.Settings.Default.Slingshot_EnableFixedFps;
+                FixedFpsIncrease10.IsEnabled = Properties.Settings.Default.Slingshot_EnableFixedFps;
+                if (!Properties.Settings.Default.Slingshot_EnableFixedFps)
                 {
-                    Settings.Default.Slingshot_FixedFps = 30;
+                    Properties.Settings.Default.Slingshot_FixedFps = 30;
                 }
             }
 
             if (FixedFps11 != null && FixedFpsDecrease11 != null && FixedFpsIncrease11 != null)
             {
-                FixedFps11.IsEnabled = Settings.Default.Duel_EnableFixedFps;
-                FixedFpsDecrease11.IsEnabled = Settings.Default.Duel_EnableFixedFps;
-                FixedFpsIncrease11.IsEnabled = Settings.Default.Duel_EnableFixedFps;
-                if (!Settings.Default.Duel_EnableFixedFps)
+                FixedFps11.IsEnabled = Properties.Settings.Default.Duel_EnableFixedFps;
+                FixedFpsDecrease11.IsEnabled = Properties.Settings.Default.Duel_EnableFixedFps;
+                FixedFpsIncrease11.IsEnabled = Properties.Settings.Default.Duel_EnableFixedFps;
+                if (!Properties.Settings.Default.Duel_EnableFixedFps)
                 {
-                    Settings.Default.Duel_FixedFps = 30;
+                    Properties.Settings.Default.Duel_FixedFps = 30;
                 }
             }
 
@@ -1043,7 +1038,7 @@ namespace Gui
 
         private void RunButton_IceStormCustom_Click(object sender, EventArgs e)
         {
-            mainWindow.ExecuteCustomBenchmarkRun(Code.PresetType.FL9Performance, Code.LaunchType.Icestorm);
+            mainWindow.ExecuteCustomBenchmarkRun(UICore.Code.PresetType.FL9Performance, UICore.Code.LaunchType.Icestorm);
         }
 
         private void RunButton_CloudGateCustom_Click(object sender, EventArgs e)
@@ -1055,7 +1050,7 @@ namespace Gui
                 Properties.Settings.Default.Developer_RenderMode = 0;
             }
 
-            mainWindow.ExecuteCustomBenchmarkRun(Code.PresetType.FL10, Code.LaunchType.CloudGate);
+            mainWindow.ExecuteCustomBenchmarkRun(UICore.Code.PresetType.FL10, UICore.Code.LaunchType.CloudGate);
         }
 
         private void RunButton_FireStrikeCustom_Click(object sender, EventArgs e)
@@ -1065,7 +1060,7 @@ namespace Gui
                 Properties.Settings.Default.Developer_RenderMode = 0;
             }
 
-            mainWindow.ExecuteCustomBenchmarkRun(Code.PresetType.FL11Performance, Code.LaunchType.Firestrike);
+            mainWindow.ExecuteCustomBenchmarkRun(UICore.Code.PresetType.FL11Performance, UICore.Code.LaunchType.Firestrike);
         }
 
         #endregion
@@ -1094,7 +1089,7 @@ namespace Gui
         public void InitDemosAndTests()
         {
 
-            Settings p = Properties.Settings.Default;
+            Properties.Settings p = Properties.Settings.Default;
 
             bool demosEnabled = false;
 

@@ -1,7 +1,8 @@
 namespace UICore.Code
 {
     /// <summary>
-    /// Which group of tests a custom run launches.
+    /// Which group of tests a custom run launches. The tabs name the groups by their tests, and a
+    /// frame-output run (Professional tab) creates images instead of results.
     /// </summary>
     public enum LaunchType
     {
@@ -9,6 +10,11 @@ namespace UICore.Code
         FL9,
         FL10,
         FL11,
-        FrameOutput
+        FrameOutput,
+        Icestorm = FL9,
+        CloudGate = FL10,
+        Firestrike = FL11,
+        Professional = FrameOutput,
+        CreateImages = FrameOutput
     }
 }

@@ -11,6 +11,8 @@ namespace UICore.Code
         FL9Unlimited,
         FL10,
         FL11Performance,
-        FL11Extreme
+        FL11Extreme,
+        FL9 = FL9Performance,
+        FL9Basic = FL9Performance
     }
 }

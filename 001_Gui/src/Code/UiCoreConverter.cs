@@ -172,7 +172,7 @@ namespace Gui.Code
             }
 			else if(presetType == UICore.Code.PresetType.FL9Basic)
 			{
-				ret.forcePreset(new Preset(Preset.Enum.FL9Basic));
+				ret.forcePreset(new Preset(Preset.Enum.FL9Performance));
 			}
 			else if(presetType == UICore.Code.PresetType.FL9Extreme)
 			{

@@ -2,6 +2,10 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using OxyPlot;
+using OxyPlot.Annotations;
+using OxyPlot.Axes;
+using OxyPlot.Legends;
+using OxyPlot.Series;
 using Gui.Code.Monitoring;
 
 using Minotec.BenchmarkUtility.Monitoring;
@@ -52,13 +56,14 @@ namespace UICore.Code.Monitoring
 
         public void createChart(string title, List<UiDataBuilder> data, UiEventsBuilder events, bool zoom = true)
         {
-            PlotModel m = new PlotModel(title);
+            PlotModel m = new PlotModel { Title = title };
 
-            m.LegendBackground = OxyColor.FromArgb(200, 255, 255, 255);
-            m.LegendBorder = OxyColor.FromUInt32(0xFFCCCCCC);
-            m.LegendOrientation = LegendOrientation.Horizontal;
-            m.LegendPlacement = LegendPlacement.Outside;
-            m.LegendPosition = LegendPosition.TopLeft;
+            m.Legends.Add(new Legend {
+            LegendBackground = OxyColor.FromArgb(200, 255, 255, 255),
+            LegendBorder = OxyColor.FromUInt32(0xFFCCCCCC),
+            LegendOrientation = LegendOrientation.Horizontal,
+            LegendPlacement = LegendPlacement.Outside,
+            LegendPosition = LegendPosition.TopLeft });
 
             m.IsLegendVisible = false;
 
@@ -69,7 +74,7 @@ namespace UICore.Code.Monitoring
             m.PlotAreaBorderColor = OxyColor.FromUInt32(0xFFCCCCCC);
             m.TextColor = OxyColor.FromUInt32(0xFF333333);
             m.PlotAreaBackground = OxyColor.FromUInt32(0xFFEEEEEE);
-            m.PlotAreaBorderThickness = 1;
+            m.PlotAreaBorderThickness = new OxyThickness(1);
 
             // The 600 cap is temporary; it is replaced by the latest sample time once all data is
             // read.
@@ -413,9 +418,9 @@ namespace UICore.Code.Monitoring
                             Color = OxyColor.FromUInt32(0xFF333333),
                             X = timeSeconds,
                             LineStyle = LineStyle.Dash,
-                            TextVerticalAlignment = OxyPlot.VerticalTextAlign.Top,
-                            TextHorizontalAlignment = OxyPlot.HorizontalTextAlign.Left,
-                            TextPosition = 0,
+                            TextVerticalAlignment = OxyPlot.VerticalAlignment.Top,
+                            TextHorizontalAlignment = OxyPlot.HorizontalAlignment.Left,
+                            TextLinePosition = 0,
                             Layer = AnnotationLayer.AboveSeries                           
                         };
                     switch (monitoringEvent.Type)
