@@ -450,17 +450,17 @@ namespace Gui
 
 
 			// This is called after everything is re-enabled, so level gating is applied afresh.
-			// Editions 1 to 3 then disable all tests and show the upgrade offer, while 0 and any
-			// other value keep the level-based state.
+			// Basic (0) then disables all tests and shows the upgrade offer, while the paid
+			// editions and any other value keep the level-based state.
 			InitDemosAndTests();
 
 			switch (edition) 
 			{
-			case 0 :
-				break;
 			case 1 :
 			case 2 :
 			case 3 :
+				break;
+			case 0 :
 				QuickUpgradePanel.Visibility = Visibility.Visible;
 				ScoreHeader.Visibility = Visibility.Visible;
 

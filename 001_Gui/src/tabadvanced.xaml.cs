@@ -416,10 +416,12 @@ namespace Gui
         {
             var target = (FrameworkElement)sender;
             var column = target.Parent as FrameworkElement;
-            // Only the IceStorm filtering mode sets the initial enabled state of all three
-            // anisotropy columns. TextureFilteringMode_SelecionChanged later sets each one from
-            // its own combo box.
-            column.IsEnabled = (Properties.Settings.Default.IceStorm_TextureFilteringMode == 2);
+            // Each anisotropy column starts enabled by its own panel's filtering mode.
+            // TextureFilteringMode_SelecionChanged later sets each one from its own combo box.
+            Properties.Settings settings = Properties.Settings.Default;
+            int filteringMode = column.Name.EndsWith("11") ? settings.Duel_TextureFilteringMode
+                : column.Name.EndsWith("10") ? settings.Slingshot_TextureFilteringMode : settings.IceStorm_TextureFilteringMode;
+            column.IsEnabled = (filteringMode == 2);
         }
 
         private void SliderSettingChanged(object sender, RoutedPropertyChangedEventArgs<double> e)
@@ -778,10 +780,18 @@ namespace Gui
                 target.Text = validFps.ToString(System.Globalization.NumberFormatInfo.InvariantInfo);
             }
 
-            // Only the first panel's box stores its value, truncated: 29.97 is saved as 29.
+            // Each panel's box stores its value, truncated: 29.97 is saved as 29.
             if (e.OriginalSource == FixedFps9)
             {
                 Properties.Settings.Default.IceStorm_FixedFps = (int)validFps;
+            }
+            else if (e.OriginalSource == FixedFps10)
+            {
+                Properties.Settings.Default.Slingshot_FixedFps = (int)validFps;
+            }
+            else if (e.OriginalSource == FixedFps11)
+            {
+                Properties.Settings.Default.Duel_FixedFps = (int)validFps;
             }
             
             SettingChanged();

@@ -112,9 +112,18 @@ namespace UICore.Code
             return (int)GetEdition();
         }
 
+        /// <summary>
+        /// The edition's name as the definition's edition setting spells it.
+        /// </summary>
         public string GetEditionNameLowerCase()
         {
-            return GetEdition().ToString().ToLowerInvariant();
+            switch (GetEdition())
+            {
+                case EditionEnum.Advanced: return "advanced";
+                case EditionEnum.Professional: return Id.Professional;
+                case EditionEnum.Developer: return "developer";
+                default: return "basic";
+            }
         }
 
         public bool IsLicenseUpgraded
