@@ -60,12 +60,13 @@ namespace UICore.Code
         }
 
         /// <summary>
-        /// Validates the key without the licence server and stores it when it gives more than
-        /// Basic. A text that is no key throws LicenseKey.ValueOf's exception.
+        /// Activates the key without asking the user anything and stores it when it gives more
+        /// than Basic. As at every start, a Professional key still needs the licence server. A
+        /// text that is no key throws LicenseKey.ValueOf's exception.
         /// </summary>
         public void ActivateOffline(string key)
         {
-            SetKeyActivationResult(new KeyValidator().ValidateKey(key, false));
+            SetKeyActivationResult(new KeyValidator().ValidateKey(key, true));
         }
 
         public KeyValidationResult ActivateKeyButDontSave(string key)
