@@ -19,6 +19,8 @@ namespace Gui
             Content = m_Messages;
             Background = new SolidColorBrush(Color.FromRgb(0xFD, 0xF0, 0xD5));
             Visibility = Visibility.Collapsed;
+            // A strip along the window's bottom edge, as tall as its messages; the tabs stay usable.
+            VerticalAlignment = VerticalAlignment.Bottom;
             SimpleErrorHandler.Instance.OnError += error => Dispatcher.BeginInvoke(new Action(Update));
             SimpleErrorHandler.Instance.OnErrorsCleared += topic => Dispatcher.BeginInvoke(new Action(Update));
         }

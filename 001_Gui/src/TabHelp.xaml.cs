@@ -320,13 +320,14 @@ namespace Gui
 
         /// <summary>
         /// Rebuilds the list as "Auto" at index 0 followed by one entry per adapter, and keeps the
-        /// previous selection if it still fits. For example, an old index of 3 with only two
+        /// stored selection if it still fits (the list is empty until now, so the box itself
+        /// cannot hold it). For example, an old index of 3 with only two
         /// adapters (three items) falls back to 0.
         /// </summary>
         private void gpuComboBox_Initialized(object sender, EventArgs e)
         {
             ComboBox cb = sender as ComboBox;
-            int items = cb.SelectedIndex;
+            int items = Properties.Settings.Default.AdapterIndex;
 
             cb.Items.Clear();
             

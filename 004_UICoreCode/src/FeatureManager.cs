@@ -74,9 +74,14 @@ namespace UICore.Code
             return new KeyValidator().ValidateKey(key, true);
         }
 
+        /// <summary>
+        /// Takes the key's activation and stores the key when it gives more than Basic. A new key
+        /// ends an edition forced under the former one.
+        /// </summary>
         public void SetKeyActivationResult(KeyValidationResult result)
         {
             m_Activation = result;
+            m_ForcedEdition = null;
             if (result.IsOk && IsLicenseUpgraded)
             {
                 using (RegistryKey registryKey = Registry.CurrentUser.CreateSubKey(KeyPath))

@@ -19,7 +19,7 @@ namespace Artefact.Animation
         public static readonly IEasingFunction BackEaseOut = new BackEase { EasingMode = EasingMode.EaseOut };
     }
 
-    /// <summary>One running ease; its handlers are called when it completes.</summary>
+    /// <summary>One running ease; its handlers are called when it completes. Without a clock (a null target) it never runs.</summary>
     public class EaseObject
     {
         private readonly AnimationClock m_Clock;
@@ -31,7 +31,7 @@ namespace Artefact.Animation
 
         public EaseObject OnComplete(EaseObjectHandler handler)
         {
-            m_Clock.Completed += (sender, args) => handler(this, 1.0);
+            if (m_Clock != null) m_Clock.Completed += (sender, args) => handler(this, 1.0);
             return this;
         }
     }
@@ -40,10 +40,12 @@ namespace Artefact.Animation
     {
         /// <summary>
         /// Eases the property of the target (an element or an animatable such as a brush) to the
-        /// value: a double, Point, Rect, Thickness, Color or solid-colour Brush.
+        /// value: a double, Point, Rect, Thickness, Color or solid-colour Brush. A null target
+        /// (an element not yet created or templated) animates nothing.
         /// </summary>
         public static EaseObject AddEase(object target, DependencyProperty property, object value, double duration, IEasingFunction ease, double delay = 0)
         {
+            if (target == null) return new EaseObject(null);
             var brush = value as SolidColorBrush;
             if (brush != null)
             {
@@ -89,6 +91,7 @@ namespace Artefact.Animation
         /// <summary>Moves the element's translation to (x, y); the transform group is normalised first.</summary>
         public static EaseObject OffsetTo(this FrameworkElement element, double x, double y, double duration, IEasingFunction ease, double delay = 0)
         {
+            if (element == null) return new EaseObject(null);
             var translate = NormalizeTransformGroup(element);
             ArtefactAnimator.AddEase(translate, TranslateTransform.YProperty, y, duration, ease, delay);
             return ArtefactAnimator.AddEase(translate, TranslateTransform.XProperty, x, duration, ease, delay);
@@ -100,6 +103,7 @@ namespace Artefact.Animation
         /// </summary>
         public static TranslateTransform NormalizeTransformGroup(this FrameworkElement element)
         {
+            if (element == null) return null;
             var group = element.RenderTransform as TransformGroup;
             if (group == null || group.IsFrozen)
             {
@@ -125,6 +129,7 @@ namespace Artefact.Animation
 
         private static EaseObject AutoAlpha(FrameworkElement element, double alpha, double duration, IEasingFunction ease, double delay, Visibility hidden)
         {
+            if (element == null) return new EaseObject(null);
             if (alpha > 0)
             {
                 element.Visibility = Visibility.Visible;
