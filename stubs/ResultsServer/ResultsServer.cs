@@ -1,5 +1,5 @@
-// Stand-in for the online results service: stores posted result packages and answers the result
-// lookup. Clients reach it as their HTTP proxy on 127.0.0.1, so the addresses the code names are
+// Stand-in for the online results service: stores posted result packages, answers the result
+// lookup and the GUI's update check. Clients reach it as their HTTP proxy on 127.0.0.1, so the addresses the code names are
 // never called. See the README.
 using System;
 using System.Collections.Generic;
@@ -28,10 +28,13 @@ namespace ResultsServer
 
         private readonly TcpListener m_Listener;
         private readonly Dictionary<Guid, XElement> m_Results = new Dictionary<Guid, XElement>();
+        private readonly Version m_LatestVersion;
 
-        public ResultsServer(int port)
+        /// <summary>Without a latest version no update is ever offered.</summary>
+        public ResultsServer(int port, string latestVersion = null)
         {
             m_Listener = new TcpListener(IPAddress.Loopback, port);
+            m_LatestVersion = latestVersion == null ? null : new Version(latestVersion);
         }
 
         public int Port { get { return ((IPEndPoint)m_Listener.LocalEndpoint).Port; } }
@@ -98,7 +101,7 @@ namespace ResultsServer
                 }
                 var bytes = Encoding.UTF8.GetBytes(answer);
                 Write(stream, "HTTP/1.1 " + status + " " + (status == 200 ? "OK" : status == 404 ? "Not Found" : "Bad Request") + "\r\n"
-                    + "Content-Type: " + (answer.StartsWith("{") ? "application/json" : "text/plain") + "\r\n"
+                    + "Content-Type: " + (answer.StartsWith("{") ? "application/json" : answer.StartsWith("<") ? "text/xml; charset=utf-8" : "text/plain") + "\r\n"
                     + "Content-Length: " + bytes.Length + "\r\nConnection: close\r\n\r\n");
                 stream.Write(bytes, 0, bytes.Length);
             }
@@ -106,7 +109,8 @@ namespace ResultsServer
 
         /// <summary>
         /// POST …/receiver/…: stores the package and answers its page URL. GET …/benchmarkRun?resultUuid=:
-        /// 404 for an unknown result, else JSON with its page and its overall scores.
+        /// 404 for an unknown result, else JSON with its page and its overall scores. GET
+        /// …/application_update?benchmark_version=: whether that version is older than the latest.
         /// </summary>
         private string Answer(string method, Uri uri, byte[] body, out int status)
         {
@@ -137,6 +141,14 @@ namespace ResultsServer
                         .Select(r => "\"" + m_TestKeys[(string)r.Element("name")] + "\":{\"overallScore\":" + (string)r.Element("value") + "}");
                     return "{\"landingUri\":\"" + ResultPage(guid) + "\",\"viewingUri\":\"" + ResultPage(guid) + "\",\"results\":{" + string.Join(",", tests) + "}}";
                 }
+            }
+            var asked = Regex.Match(uri.IsAbsoluteUri ? uri.Query : uri.OriginalString, "benchmark_version=([^&]+)");
+            if (method == "GET" && path.EndsWith("/application_update") && asked.Success)
+            {
+                var updateAvailable = m_LatestVersion != null && new Version(asked.Groups[1].Value) < m_LatestVersion;
+                return new XElement("response", new XAttribute("status", "ok"),
+                    new XElement("update_available", updateAvailable ? "true" : "false"),
+                    new XElement("url", Site + "/download/" + m_LatestVersion)).ToString();
             }
             status = 404;
             return "Unknown request " + method + " " + uri;
@@ -176,10 +188,13 @@ namespace ResultsServer
             stream.Write(bytes, 0, bytes.Length);
         }
 
-        /// <summary>Serves on the given port (default 8089) until the process is stopped.</summary>
+        /// <summary>
+        /// Serves on the given port (default 8089), offering the given latest version (default none),
+        /// until the process is stopped.
+        /// </summary>
         private static void Main(string[] args)
         {
-            var server = new ResultsServer(args.Length > 0 ? int.Parse(args[0]) : 8089);
+            var server = new ResultsServer(args.Length > 0 ? int.Parse(args[0]) : 8089, args.Length > 1 ? args[1] : null);
             server.Start();
             Console.WriteLine("Results service on 127.0.0.1:" + server.Port);
             Thread.Sleep(Timeout.Infinite);
