@@ -320,9 +320,8 @@ namespace Gui
 
         /// <summary>
         /// Rebuilds the list as "Auto" at index 0 followed by one entry per adapter, and keeps the
-        /// stored selection if it still fits (the list is empty until now, so the box itself
-        /// cannot hold it). For example, an old index of 3 with only two
-        /// adapters (three items) falls back to 0.
+        /// stored selection if it still fits (the box, empty until now, cannot hold it). For
+        /// example, an old index of 3 with only two adapters (three items) falls back to 0.
         /// </summary>
         private void gpuComboBox_Initialized(object sender, EventArgs e)
         {
