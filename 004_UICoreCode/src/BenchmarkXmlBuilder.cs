@@ -362,7 +362,6 @@ namespace UICore.Code
         {
             xml = new XmlDocument();
 
-            xml.AppendChild(xml.CreateXmlDeclaration("1.0", "utf-8", null));
             xml.LoadXml(@"<benchmark>
               <settings>
               </settings>
@@ -370,6 +369,7 @@ namespace UICore.Code
                </application_info>
             </benchmark>
         ");
+            xml.InsertBefore(xml.CreateXmlDeclaration("1.0", "utf-8", null), xml.DocumentElement);
 
             return xml;
         }
@@ -1087,8 +1087,7 @@ namespace UICore.Code
 	    public void SetSetting(string name, long longSetting)
 		{
 			XmlElement settingsElement = getGlobalSettingsElement();
-			// Long values are stored through the float overload.
-			XmlUtil.SetSetting(settingsElement, name, (float)longSetting);
+			XmlUtil.SetSetting(settingsElement, name, longSetting.ToString(NumberFormatInfo.InvariantInfo));
 		}
 
 

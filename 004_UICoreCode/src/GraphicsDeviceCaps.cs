@@ -163,11 +163,11 @@ namespace UICore.Code
 			DxgiDeviceId = Convert.ToUInt32(adapter.SelectSingleNode("DeviceId").InnerXml);
 			DxgiSubSysId = Convert.ToUInt32(adapter.SelectSingleNode("SubSysId").InnerXml);
 			DxgiRevision = Convert.ToUInt32(adapter.SelectSingleNode("Revision").InnerXml);
-			DxgiDedicatedVideoMemory = Convert.ToUInt32(adapter.SelectSingleNode("DedicatedVideoMemory").InnerXml);
-			DxgiDedicatedSystemMemory = Convert.ToUInt32(adapter.SelectSingleNode("DedicatedSystemMemory").InnerXml);
-			DxgiSharedSystemMemory = Convert.ToUInt32(adapter.SelectSingleNode("SharedSystemMemory").InnerXml);
+			DxgiDedicatedVideoMemory = Convert.ToUInt64(adapter.SelectSingleNode("DedicatedVideoMemory").InnerXml);
+			DxgiDedicatedSystemMemory = Convert.ToUInt64(adapter.SelectSingleNode("DedicatedSystemMemory").InnerXml);
+			DxgiSharedSystemMemory = Convert.ToUInt64(adapter.SelectSingleNode("SharedSystemMemory").InnerXml);
 			string[] dxgiAdapterLuidStrings = adapter.SelectSingleNode("AdapterLuid").InnerXml.Split(new char[] { ',' });
-			DxgiAdapterLuid = Convert.ToUInt32(dxgiAdapterLuidStrings[0]) | Convert.ToUInt32(dxgiAdapterLuidStrings[1]);
+			DxgiAdapterLuid = Convert.ToUInt32(dxgiAdapterLuidStrings[0]) | ((long)Convert.ToUInt32(dxgiAdapterLuidStrings[1]) << 32);
 			this.DxFeatureLevel = SupportedDxFeatureLevel(adapter);
 			this.m_resolutions = SupportedDxResolutions(adapter);
 
@@ -262,7 +262,7 @@ namespace UICore.Code
 	/**
 	 * DXGI dedicated video memory in bytes.
 	 */
-	public UInt32 DxgiDedicatedVideoMemory
+	public UInt64 DxgiDedicatedVideoMemory
 	{
 		get;
 		private set;
@@ -271,7 +271,7 @@ namespace UICore.Code
 	/**
 	 * DXGI dedicated system memory in bytes.
 	 */
-	public UInt32 DxgiDedicatedSystemMemory
+	public UInt64 DxgiDedicatedSystemMemory
 	{
 		get;
 		private set;
@@ -280,7 +280,7 @@ namespace UICore.Code
 	/**
 	 * DXGI shared system memory in bytes.
 	 */
-	public UInt32 DxgiSharedSystemMemory
+	public UInt64 DxgiSharedSystemMemory
 	{
 		get;
 		private set;

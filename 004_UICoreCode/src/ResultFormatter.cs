@@ -175,11 +175,13 @@ namespace UICore.Code
 
 		private void ShellView(string filename)
 		{
-			System.Diagnostics.Process proc = new System.Diagnostics.Process();
-			// The shell opens the file in whatever application is registered for its extension.
-			proc.StartInfo.UseShellExecute = true;
-			proc.StartInfo.FileName = filename;
-			proc.Start();
+			using (System.Diagnostics.Process proc = new System.Diagnostics.Process())
+			{
+				// The shell opens the file in whatever application is registered for its extension.
+				proc.StartInfo.UseShellExecute = true;
+				proc.StartInfo.FileName = filename;
+				proc.Start();
+			}
 		}
 
 	}

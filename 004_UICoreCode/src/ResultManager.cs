@@ -118,14 +118,16 @@ namespace UICore.Code
 
 			try
 			{
-				HttpWebResponse response = (HttpWebResponse)request.GetResponse();
-				if (response.StatusCode == HttpStatusCode.OK)
+				using (HttpWebResponse response = (HttpWebResponse)request.GetResponse())
 				{
-					HandleBmRunJsonOkResponse(response);
-				}
-				else
-				{
-					HandleBmRunJsonProtocolError(response, onlineInstructions);
+					if (response.StatusCode == HttpStatusCode.OK)
+					{
+						HandleBmRunJsonOkResponse(response);
+					}
+					else
+					{
+						HandleBmRunJsonProtocolError(response, onlineInstructions);
+					}
 				}
 			}
 			catch (WebException exception)
@@ -134,7 +136,10 @@ namespace UICore.Code
 				// the same handler as a non-OK response.
 				if (exception.Status == WebExceptionStatus.ProtocolError)
 				{
-					HandleBmRunJsonProtocolError((HttpWebResponse)exception.Response, onlineInstructions);
+					using (HttpWebResponse errorResponse = (HttpWebResponse)exception.Response)
+					{
+						HandleBmRunJsonProtocolError(errorResponse, onlineInstructions);
+					}
 				}
 				else
 				{
@@ -170,8 +175,11 @@ namespace UICore.Code
 
 		private void HandleBmRunJsonOkResponse(HttpWebResponse response)
 		{
-			StreamReader reader = new StreamReader(response.GetResponseStream());
-			string rawJson = reader.ReadToEnd();
+			string rawJson;
+			using (StreamReader reader = new StreamReader(response.GetResponseStream()))
+			{
+				rawJson = reader.ReadToEnd();
+			}
 
 			BenchmarkRunJson = JObject.Parse(rawJson);
 			ViewResultOnlineUrl = BenchmarkRunJson.landingUri;
@@ -301,10 +309,12 @@ namespace UICore.Code
 					return;
 				}
 
-				Process IEProcess = new Process();
-				IEProcess.StartInfo.UseShellExecute = true;
-				IEProcess.StartInfo.FileName = resultUri.AbsoluteUri;
-				IEProcess.Start();
+				using (Process IEProcess = new Process())
+				{
+					IEProcess.StartInfo.UseShellExecute = true;
+					IEProcess.StartInfo.FileName = resultUri.AbsoluteUri;
+					IEProcess.Start();
+				}
 			}
 		}
 

@@ -305,6 +305,7 @@ namespace UICore.Code
             this.TextureQuality = 1;
             this.MaxShadowMapSize = 2048;
             this.SingleComponentTestTimelineLoop = false;
+            this.FullTestLoop = false;
             this.EnableDemoAudio = true;
             this.EnableWindowMode = false;
             this.EnableVerticalSync = false;

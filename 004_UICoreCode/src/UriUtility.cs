@@ -70,12 +70,14 @@ namespace UICore.Code
 
         public static void OpenUri(Uri uri)
         {
-            Process p = new Process();
-            // Shell execution hands the URL to the default browser, so it is not started as an
-            // executable.
-            p.StartInfo.UseShellExecute = true;
-            p.StartInfo.FileName = uri.ToString();
-            p.Start();
+            using (Process p = new Process())
+            {
+                // Shell execution hands the URL to the default browser, so it is not started as an
+                // executable.
+                p.StartInfo.UseShellExecute = true;
+                p.StartInfo.FileName = uri.ToString();
+                p.Start();
+            }
         }
     }
 }

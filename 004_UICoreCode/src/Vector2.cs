@@ -49,11 +49,14 @@ namespace UICore.Code
         }
 
         /// <summary>
-        /// Scales this instance in place, so every holder of the reference sees the change.
+        /// Scales this instance in place, so every holder of the reference sees the change. A zero
+        /// vector stays zero.
         /// </summary>
         public void normalize()
         {
             float len = length();
+            if (len == 0.0f)
+                return;
             x /= len;
             y /= len;
         }   

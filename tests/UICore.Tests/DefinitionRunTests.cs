@@ -157,6 +157,24 @@ namespace UICore.Tests
             Assert.Equal(workloads, definition.SelectNodes("/benchmark/sets/set").Count);
         }
 
+        [Fact]
+        public void AdapterKeepsLargeMemoryAndItsWholeLuidInTheDefinition()
+        {
+            var adapter = DxInfoAdapter("11.0");
+            adapter["DedicatedVideoMemory"].InnerText = "8589934592";
+            var caps = new GraphicsDeviceCaps(0, adapter);
+            var builder = new BenchmarkXmlBuilder();
+            var definition = builder.SetMinimialInitialXml();
+
+            builder.SetDefaultOrCustomSettings(new Settings { DxgiAdapterLuid = caps.DxgiAdapterLuid });
+
+            Assert.True(caps.WasInitializationSuccessful);
+            Assert.Equal(8589934592UL, caps.DxgiDedicatedVideoMemory);
+            // dxinfo prints the LUID as "low,high", here "0,1".
+            Assert.Equal(1L << 32, caps.DxgiAdapterLuid);
+            Assert.Equal("4294967296", Setting(definition, Id.DxgiAdapterLuid));
+        }
+
         private static XmlNode DxInfoAdapter(string featureLevel)
         {
             var start = new System.Diagnostics.ProcessStartInfo("mono", "\"" + Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "dxinfo.exe") + "\"")

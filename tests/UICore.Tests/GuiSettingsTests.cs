@@ -49,6 +49,16 @@ namespace UICore.Tests
         }
 
         [Fact]
+        public void HighestForcedPresetEndsFullTestLooping()
+        {
+            var settings = new Settings { FullTestLoop = true };
+
+            settings.forcePreset(new Preset(Preset.Enum.FL11Extreme));
+
+            Assert.False(settings.FullTestLoop);
+        }
+
+        [Fact]
         public void RequiredSettingsComeFromTheHelpTabAndTheDevice()
         {
             GraphicsDeviceCaps.Initialize();
