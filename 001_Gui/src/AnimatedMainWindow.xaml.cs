@@ -852,7 +852,7 @@ namespace Gui
 				m_ResultManager.BuildResult(resultXmlBuilder.Xml, SystemInfoHolder.SystemInfo, currentRun);
 
 
-                string filename = "3dmark-autosave-" + DateTime.Now.ToString("yyyyMMddhhmmss", System.Globalization.CultureInfo.InvariantCulture) + "." + Id.FileNameExtension;
+                string filename = "3dmark-autosave-" + DateTime.Now.ToString("yyyyMMddHHmmss", System.Globalization.CultureInfo.InvariantCulture) + "." + Id.FileNameExtension;
 
                 if (settings.Edition != "basic")
                     m_ResultManager.Save( filename );
@@ -1223,7 +1223,7 @@ namespace Gui
         {
             try
             {
-                string url = "http://www.benchmark-updates.example/messaging/3dm/application_update?" +
+                string url = "https://www.benchmark-updates.example/messaging/3dm/application_update?" +
                     "benchmark_version=" + VersionNumbers.Instance.UiVersion + "&" +
                     "ui_version=" + VersionNumbers.Instance.UiVersion + "&" +
                     "systeminfo_version=" + VersionNumbers.Instance.SystemInfoVersion + "&" +
@@ -1232,10 +1232,15 @@ namespace Gui
                 HttpWebRequest req = (HttpWebRequest)HttpWebRequest.Create(url);
 
                 req.Timeout = 10000;
-                HttpWebResponse response = (HttpWebResponse)req.GetResponse();
-                System.Text.Encoding enc = System.Text.Encoding.GetEncoding(response.CharacterSet);
-                StreamReader sr = new StreamReader(response.GetResponseStream(), enc);
-                string Xresponse = sr.ReadToEnd();
+                string Xresponse;
+                using (HttpWebResponse response = (HttpWebResponse)req.GetResponse())
+                {
+                    System.Text.Encoding enc = System.Text.Encoding.GetEncoding(response.CharacterSet);
+                    using (StreamReader sr = new StreamReader(response.GetResponseStream(), enc))
+                    {
+                        Xresponse = sr.ReadToEnd();
+                    }
+                }
 
                 XmlDocument doc = new XmlDocument();
                 doc.XmlResolver = null;

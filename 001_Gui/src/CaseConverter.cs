@@ -14,11 +14,8 @@ namespace Gui
                 // Uses the binding's culture, so culture-specific casing rules apply.
                 return strValue.ToUpper(culture);
             }
-            // Null and any non-string value produce this fixed string instead of the input.
-            string junk = @"WTF";
-            value = junk;
-
-            return junk;
+            // Null and any non-string value are passed through unchanged.
+            return value;
         }
 
         public object ConvertBack(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture)

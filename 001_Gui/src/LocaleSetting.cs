@@ -160,6 +160,7 @@ namespace Gui
                 }
                 catch (Exception)
                 { }
+                subKey.Close();
             }
 
             var ci = LocaleHolder.GetCultureInfoByInstallShieldLanguageId(installShieldLanguageId);

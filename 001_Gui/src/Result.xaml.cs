@@ -559,7 +559,7 @@ namespace Gui
                 scoreTipText = "tab.results.offlineBox.resultDefaultLabel";
             }
 
-            LocaleSetting.GetLocalizedString(scoreTipText);
+            NoResultPanel.Content = LocaleSetting.GetLocalizedString(scoreTipText);
         }
 
         /// <summary>

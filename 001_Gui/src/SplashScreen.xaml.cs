@@ -18,31 +18,41 @@ namespace Gui
         }
         public static void ShowSplashWindow()
         {
-            if (splashWindow != null)
+            // The queued close is bound to the old window, not to the field that the new splash
+            // thread sets meanwhile.
+            System.Windows.Window oldSplashWindow = splashWindow;
+            if (oldSplashWindow != null)
             {
-                splashWindow.Dispatcher.BeginInvoke(
-                    (System.Action)(() => { splashWindow.Close(); }));
+                oldSplashWindow.Dispatcher.BeginInvoke(
+                    (System.Action)(() => { oldSplashWindow.Close(); }));
             }
             // The splash runs on its own STA thread with its own dispatcher, so ShowDialog blocks
             // only that thread while the main UI keeps loading.
+            ManualResetEvent splashCreated = new ManualResetEvent(false);
             Thread loadingThread = new Thread(() =>
             {
-                SplashWindow = new SplashScreen();
-                splashWindow.ShowDialog();
+                System.Windows.Window window = new SplashScreen();
+                SplashWindow = window;
+                splashCreated.Set();
+                window.ShowDialog();
             });
             // WPF windows must be created on an STA thread, or the SplashScreen constructor
             // throws.
             loadingThread.SetApartmentState(ApartmentState.STA);
             loadingThread.Start();
+            // Returns once the field holds the new window, so a CloseSplashWindow that follows
+            // finds it.
+            splashCreated.WaitOne();
         }
         public static void CloseSplashWindow()
         {
-            if (splashWindow != null)
+            System.Windows.Window window = splashWindow;
+            if (window != null)
             {
                 // Close has to run on the splash window's own dispatcher thread, so it is queued
                 // rather than called here.
-                splashWindow.Dispatcher.BeginInvoke(
-                    (System.Action)(() => { splashWindow.Close(); }));
+                window.Dispatcher.BeginInvoke(
+                    (System.Action)(() => { window.Close(); }));
 
                 if (splashWindow is IDisposable)
                 {

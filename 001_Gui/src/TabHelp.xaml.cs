@@ -194,7 +194,7 @@ namespace Gui
             if (m_updatingLanguages)
                 return;
 
-            var currentlyActivatedComboBoxItemName = m_languageComboBoxItemNamePrefix + LocaleHolder.Instance.CurrentLocale.Name;
+            var currentlyActivatedComboBoxItemName = m_languageComboBoxItemNamePrefix + LocaleHolder.Instance.CurrentLocale.LCID;
 
             var selectedComboBoxItemName = ((ComboBoxItem)e.AddedItems[0]).Name;
 

@@ -43,15 +43,17 @@ namespace Gui
             // the others go to the local updater.
             if (!m_upgradeUrl.ToLower().EndsWith("xml"))
             {
-                var process = new Process
+                using (var process = new Process
                 {
                     StartInfo =
                     {
                         UseShellExecute = true,
                         FileName = m_upgradeUrl
                     }
-                };
-                process.Start();
+                })
+                {
+                    process.Start();
+                }
             }
             else
             {

@@ -872,9 +872,9 @@ namespace Gui
 
             CBFixedFps.Visibility = Visibility.Visible;
             LabelFixedFps.Visibility = Visibility.Visible;
-            FixedFps9.IsEnabled = false;
-            FixedFpsDecrease9.IsEnabled = false;
-            FixedFpsIncrease9.IsEnabled = false;
+            FixedFps9.IsEnabled = Properties.Settings.Default.IceStorm_EnableFixedFps;
+            FixedFpsDecrease9.IsEnabled = Properties.Settings.Default.IceStorm_EnableFixedFps;
+            FixedFpsIncrease9.IsEnabled = Properties.Settings.Default.IceStorm_EnableFixedFps;
         }
 
         /// <summary>

@@ -32,14 +32,13 @@ namespace _3DMarkLauncher
             if (OsDetector.Is64BitOperatingSystem() == false)
             {
                 Console.WriteLine("Starting 3DMark 32-bit...");
-                // The path is relative to the working directory, not to this executable, so
-                // launching from elsewhere misses the bin folder.
-                StartIndependentProcess(System.IO.Path.Combine(System.IO.Directory.GetCurrentDirectory(), @".\bin\x86\3DMark.exe"));
+                // The path is relative to this executable's folder, whatever the working directory.
+                StartIndependentProcess(System.IO.Path.Combine(AppDomain.CurrentDomain.BaseDirectory, @".\bin\x86\3DMark.exe"));
             }
             else
             {
                 Console.WriteLine("Starting 3DMark 64-bit...");
-                StartIndependentProcess(System.IO.Path.Combine(System.IO.Directory.GetCurrentDirectory(), @".\bin\x64\3DMark.exe"));
+                StartIndependentProcess(System.IO.Path.Combine(AppDomain.CurrentDomain.BaseDirectory, @".\bin\x64\3DMark.exe"));
             }
         }
 

@@ -1,6 +1,6 @@
 // Stand-in for the online results service: stores posted result packages, answers the result
-// lookup and the GUI's update check. Clients reach it as their HTTP proxy on 127.0.0.1, so the
-// addresses the code names are never called. See the README.
+// lookup and the update check asked over HTTP. Clients reach it as their HTTP proxy on 127.0.0.1,
+// so the addresses the code names are never called. See the README.
 using System;
 using System.Collections.Generic;
 using System.IO;

@@ -59,12 +59,12 @@ namespace Gui.Code
             }
 
             // IsDefaultSettings expects a nonzero render mode for the unlimited preset and zero
-            // for the plain and extreme IceStorm presets.
+            // for the plain and extreme IceStorm presets; other presets leave it as it is.
             if (prefix == PREFIX_DX9_UNLIMITED_SETTINGS)
             {
                 setting["Developer_RenderMode"] = 666;
             }
-            else
+            else if (prefix == PREFIX_DX9_SETTINGS || prefix == PREFIX_DX9_EXTREME_SETTINGS)
             {
                 setting["Developer_RenderMode"] = 0;
             }
