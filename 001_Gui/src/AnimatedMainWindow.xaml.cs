@@ -271,7 +271,7 @@ namespace Gui
 			{
 				Assembly assem = Assembly.GetExecutingAssembly();
 				System.IO.FileInfo finfo = new System.IO.FileInfo(assem.Location);
-				runtime = finfo.LastWriteTime.ToString();
+				runtime = finfo.LastWriteTime.ToString(System.Globalization.CultureInfo.InvariantCulture);
 			}
 			catch (Exception)
 			{
