@@ -514,7 +514,7 @@ namespace UICore.Code
 				SetSetting(Id.FixedTimestep, 0);
 			}
 			// Custom
-			else if (settings.RenderMode == 666)
+			else if (settings.RenderMode == Id.FL9_UNLIMITED_DEFAULT_RENDERMODE)
 			{
 				// Fixed
 				SetSetting(Id.RenderMode, 1);

@@ -37,7 +37,7 @@ namespace UICore.Code
 
 		public string NameId()
 		{
-			return Id.Preset.ToString();
+			return Id.Preset;
 		}
 
 		public string TextValue()

@@ -1,5 +1,4 @@
 using System;
-using UICore.Code;
 using Minotec.BenchmarkUtility;
 using Minotec.BenchmarkUtility.Monitoring;
 using System.Timers;
@@ -309,11 +308,11 @@ namespace UICore.Code
 					return;
 				}
 
-				using (Process IEProcess = new Process())
+				using (Process browserProcess = new Process())
 				{
-					IEProcess.StartInfo.UseShellExecute = true;
-					IEProcess.StartInfo.FileName = resultUri.AbsoluteUri;
-					IEProcess.Start();
+					browserProcess.StartInfo.UseShellExecute = true;
+					browserProcess.StartInfo.FileName = resultUri.AbsoluteUri;
+					browserProcess.Start();
 				}
 			}
 		}

@@ -279,8 +279,7 @@ namespace UICore.Code
 			StringWriter sw = new StringWriter();
 			m_xml.Save(sw);
 			// Prepends U+FEFF as a byte order mark to the serialized text.
-			string ret = (char)65279 + sw.ToString();
-			return ret;
+			return '\uFEFF' + sw.ToString();
 		}
 
 		public void Save(string filename)

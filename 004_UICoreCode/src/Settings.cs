@@ -163,7 +163,7 @@ namespace UICore.Code
         /// </summary>
         private void forceFL9Performance()
         {
-            this.Resolution = new Resolution(1280, 720);
+            this.Resolution = new Resolution(Id.FL9_DEFAULT_WIDTH, Id.FL9_DEFAULT_HEIGHT);
             this.MsaaSampleCount = 1;
             this.TextureFilteringMode = "trilinear";
             this.MaxAFAnisotropy = 2;
@@ -196,7 +196,7 @@ namespace UICore.Code
         /// </summary>
         private void forceFL9Extreme()
         {
-            this.Resolution = new Resolution(1920, 1080);
+            this.Resolution = new Resolution(Id.FL9_EXTREME_DEFAULT_WIDTH, Id.FL9_EXTREME_DEFAULT_HEIGHT);
             this.MsaaSampleCount = 1;
             this.TextureFilteringMode = "trilinear";
             this.MaxAFAnisotropy = 2;
@@ -229,7 +229,7 @@ namespace UICore.Code
         /// </summary>
         private void forceFL10()
         {
-            this.Resolution = new Resolution(1280, 720);
+            this.Resolution = new Resolution(Id.FL10_DEFAULT_WIDTH, Id.FL10_DEFAULT_HEIGHT);
             this.MsaaSampleCount = 1;
             this.TextureFilteringMode = "trilinear";
             this.MaxAFAnisotropy = 2;
@@ -263,7 +263,7 @@ namespace UICore.Code
         /// </summary>
         private void forceFL11Performance()
         {
-            this.Resolution = new Resolution(1920, 1080);
+            this.Resolution = new Resolution(Id.FL11_PERFORMANCE_DEFAULT_WIDTH, Id.FL11_PERFORMANCE_DEFAULT_HEIGHT);
             this.MsaaSampleCount = 1;
             this.TextureFilteringMode = "trilinear";
             this.MaxAFAnisotropy = 2;
@@ -298,7 +298,7 @@ namespace UICore.Code
         /// </summary>
         private void forceFL11Extreme()
         {
-            this.Resolution = new Resolution(2560, 1440);
+            this.Resolution = new Resolution(Id.FL11_EXTREME_DEFAULT_WIDTH, Id.FL11_EXTREME_DEFAULT_HEIGHT);
             this.MsaaSampleCount = 1;
             this.TextureFilteringMode = "anisotropic";
             this.MaxAFAnisotropy = 16;

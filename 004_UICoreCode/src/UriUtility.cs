@@ -32,15 +32,13 @@ namespace UICore.Code
             // link. Enum.GetName returns null for an undefined value, which leaves the segment
             // empty.
             string topicString = Enum.GetName(typeof(HelpTopic), helpTopic);
-            Uri u = new Uri(BaseHelpUri + topicString + "?" + LocaleHolder.Instance.CurrentLocaleUriAttribute);
-            return u;
+            return new Uri(BaseHelpUri + topicString + "?" + LocaleHolder.Instance.CurrentLocaleUriAttribute);
         }
 
         public static Uri GetSupportUri(HelpTopic helpTopic, String detailCode)
         {
             string topicString = Enum.GetName(typeof(HelpTopic), helpTopic);
-            Uri u = new Uri(BaseHelpUri + topicString + "/" + detailCode + "?" + LocaleHolder.Instance.CurrentLocaleUriAttribute);
-            return u;
+            return new Uri(BaseHelpUri + topicString + "/" + detailCode + "?" + LocaleHolder.Instance.CurrentLocaleUriAttribute);
         }
 
         /// <summary>
