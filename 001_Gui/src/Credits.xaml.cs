@@ -1,7 +1,6 @@
 using System.Windows;
 using System.Windows.Controls;
 using Artefact.Animation;
-using UiCore.Code;
 
 namespace Gui
 {

@@ -2,7 +2,7 @@ using System;
 using System.Globalization;
 using System.Xml;
 
-namespace UiCore.Code.Monitoring
+namespace UICore.Code.Monitoring
 {
 	public class XmlUtils
 	{

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Controls;
 using System.Xml;
-using UiCore.Code.Monitoring;
+using UICore.Code.Monitoring;
 
 namespace Gui.Code.SystemInfo
 {
