@@ -581,7 +581,7 @@ namespace Gui
             {
                 isDefaultSettings = SettingsUtils.IsDefaultSettings(SettingsUtils.PREFIX_DX10_SETTINGS) && width == 1280 && height == 720;
             }
-            else if (preset == PresetType.FL9)
+            else if (preset == PresetType.FL9Performance)
             {
                 isDefaultSettings = SettingsUtils.IsDefaultSettings(SettingsUtils.PREFIX_DX9_SETTINGS) && width == 1280 && height == 720;
             }
@@ -615,7 +615,7 @@ namespace Gui
             var testSelection = converter.ConvertTestSelection(setting, launchType);
             bool validCustomSettings = false;
 
-            if (preset == PresetType.FL9 || preset == PresetType.FL9Extreme || preset == PresetType.FL9Unlimited )
+            if (preset == PresetType.FL9Performance || preset == PresetType.FL9Extreme || preset == PresetType.FL9Unlimited )
             {
                 settings = converter.ConvertCustomSettings(Properties.Settings.Default, launchType, preset, this, testSelection);
 
@@ -787,7 +787,7 @@ namespace Gui
                 SetPleaseWait(false);
                 
                 Settings s = args.Result as Settings;
-                if (s == null || (s != null && s.LaunchType != LaunchType.CreateImages))
+                if (s == null || (s != null && s.LaunchType != LaunchType.FrameOutput))
                 {
             		this.m_ResultTabContent.SetHasResult(true, true);
 
@@ -1003,7 +1003,7 @@ namespace Gui
 			
 			var tabIndex = Gui.Properties.Settings.Default.App_SelectedTabIndex;
 			_previousActive = tabIndex;
-            EditionEnum edition = (EditionEnum)FeatureManager.getInstance().GetEditionInt();
+            EditionEnum edition = FeatureManager.getInstance().GetEdition();
 			
     		if(m_HomeTabContent != null)
     		{
@@ -1042,7 +1042,7 @@ namespace Gui
 
             switch (edition)
             {
-                case EditionEnum.EE_BASIC:
+                case EditionEnum.Basic:
                     this.Title = LocaleSetting.GetLocalizedString("mainWindow.code.title.basicEdition");
                     if (m_BasicTab != null)
 					{
@@ -1055,7 +1055,7 @@ namespace Gui
                         m_DeveloperTab.Visibility = Visibility.Collapsed;
 					}
                     break;
-                case EditionEnum.EE_ADVANCED:
+                case EditionEnum.Advanced:
                     this.Title = LocaleSetting.GetLocalizedString("mainWindow.code.title.advancedEdition");
                     if (m_BasicTab != null)
 					{
@@ -1068,7 +1068,7 @@ namespace Gui
                         m_DeveloperTab.Visibility = Visibility.Collapsed;
 					}
                     break;
-                case EditionEnum.EE_PROFESSIONAL:
+                case EditionEnum.Professional:
 					this.Title = LocaleSetting.GetLocalizedString("mainWindow.code.title.professionalEdition");
 
                     if (m_BasicTab != null)
@@ -1084,7 +1084,7 @@ namespace Gui
                     break;
 
 
-                case EditionEnum.EE_DEVELOPER:
+                case EditionEnum.Developer:
                     this.Title = LocaleSetting.GetLocalizedString("mainWindow.code.title.developerEdition");
 
                     if (m_BasicTab != null)
@@ -1104,7 +1104,7 @@ namespace Gui
 
             if (m_EditionTab != null)
             {
-                if (m_FeatureManager.GetEdition() == EditionEnum.EE_DEVELOPER)
+                if (m_FeatureManager.GetEdition() == EditionEnum.Developer)
                 {
                     m_EditionTab.Visibility = Visibility.Visible;
                 }
@@ -1114,7 +1114,7 @@ namespace Gui
                 }
             }
 
-            if( (int) edition == (int) EditionEnum.EE_BASIC)
+            if (edition == EditionEnum.Basic)
             {
 				TopLevelTabs.SelectedIndex = 0;
             }

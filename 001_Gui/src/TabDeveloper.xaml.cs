@@ -93,13 +93,13 @@ namespace Gui
         {
             switch (edition)
             {
-                case (int) EditionEnum.FREE:
+                case (int) EditionEnum.Basic:
                     break;
-                case (int) EditionEnum.BASIC:
+                case (int) EditionEnum.Advanced:
                     break;
-                case (int) EditionEnum.ADVANCED:
+                case (int) EditionEnum.Professional:
                     break;
-                case (int) EditionEnum.PROFESSIONAL:
+                case (int) EditionEnum.Developer:
                     break;
             }
         }

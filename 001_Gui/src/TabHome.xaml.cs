@@ -140,24 +140,24 @@ namespace Gui
 
             // Everything has first been reset to the non-free layout, so an edition matching no
             // case shows only the advanced logo. The Registration stack sits inside RegisterPanel,
-            // so it is visible only for FREE.
+            // so it is visible only for Basic.
             switch (edition)
             {
-                case (int)EditionEnum.FREE:
+                case (int)EditionEnum.Basic:
                     RegisterPanel.Visibility = Visibility.Visible;
                     UpgradeButton.Visibility = Visibility.Visible;
                     BasicLogo.Visibility = Visibility.Visible;
                     AdvancedLogo.Visibility = Visibility.Collapsed;
                     break;
-                case (int)EditionEnum.BASIC:
+                case (int)EditionEnum.Advanced:
                     WelcomePanel.Visibility = Visibility.Visible;
                     RunBenchmarkMain.Visibility = Visibility.Visible;
                     break;
-                case (int)EditionEnum.ADVANCED:
+                case (int)EditionEnum.Professional:
                     WelcomePanel.Visibility = Visibility.Visible;
                     RunBenchmarkMain.Visibility = Visibility.Visible;
                     break;
-                case (int)EditionEnum.PROFESSIONAL:
+                case (int)EditionEnum.Developer:
                     WelcomePanel.Visibility = Visibility.Visible;
                     RunBenchmarkMain.Visibility = Visibility.Visible;
                     break;

@@ -30,10 +30,7 @@ namespace Gui
 
         private void RenderFrames_Click(object sender, RoutedEventArgs e)
         {
-            PresetType preset = PresetType.Custom;
-            LaunchType launch = LaunchType.Professional;
-
-            mainWindow.ExecuteCustomBenchmarkRun(preset, launch);
+            mainWindow.ExecuteCustomBenchmarkRun(PresetType.Custom, LaunchType.FrameOutput);
         }
 
         /// <summary>

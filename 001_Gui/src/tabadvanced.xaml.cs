@@ -1048,7 +1048,7 @@ namespace Gui
 
         private void RunButton_IceStormCustom_Click(object sender, EventArgs e)
         {
-            mainWindow.ExecuteCustomBenchmarkRun(UICore.Code.PresetType.FL9Performance, UICore.Code.LaunchType.Icestorm);
+            mainWindow.ExecuteCustomBenchmarkRun(UICore.Code.PresetType.FL9Performance, UICore.Code.LaunchType.FL9);
         }
 
         private void RunButton_CloudGateCustom_Click(object sender, EventArgs e)
@@ -1060,7 +1060,7 @@ namespace Gui
                 Properties.Settings.Default.Developer_RenderMode = 0;
             }
 
-            mainWindow.ExecuteCustomBenchmarkRun(UICore.Code.PresetType.FL10, UICore.Code.LaunchType.CloudGate);
+            mainWindow.ExecuteCustomBenchmarkRun(UICore.Code.PresetType.FL10, UICore.Code.LaunchType.FL10);
         }
 
         private void RunButton_FireStrikeCustom_Click(object sender, EventArgs e)
@@ -1070,7 +1070,7 @@ namespace Gui
                 Properties.Settings.Default.Developer_RenderMode = 0;
             }
 
-            mainWindow.ExecuteCustomBenchmarkRun(UICore.Code.PresetType.FL11Performance, UICore.Code.LaunchType.Firestrike);
+            mainWindow.ExecuteCustomBenchmarkRun(UICore.Code.PresetType.FL11Performance, UICore.Code.LaunchType.FL11);
         }
 
         #endregion

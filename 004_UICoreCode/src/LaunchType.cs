@@ -1,8 +1,8 @@
 namespace UICore.Code
 {
     /// <summary>
-    /// Which group of tests a custom run launches. The tabs name the groups by their tests, and a
-    /// frame-output run (Professional tab) creates images instead of results.
+    /// Which group of tests a custom run launches: FL9 is Ice Storm, FL10 Cloud Gate, FL11 Fire
+    /// Strike. A frame-output run (Professional tab) creates images instead of results.
     /// </summary>
     public enum LaunchType
     {
@@ -10,11 +10,6 @@ namespace UICore.Code
         FL9,
         FL10,
         FL11,
-        FrameOutput,
-        Icestorm = FL9,
-        CloudGate = FL10,
-        Firestrike = FL11,
-        Professional = FrameOutput,
-        CreateImages = FrameOutput
+        FrameOutput
     }
 }

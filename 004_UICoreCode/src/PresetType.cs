@@ -11,8 +11,6 @@ namespace UICore.Code
         FL9Unlimited,
         FL10,
         FL11Performance,
-        FL11Extreme,
-        FL9 = FL9Performance,
-        FL9Basic = FL9Performance
+        FL11Extreme
     }
 }

@@ -170,7 +170,7 @@ namespace Gui.Code
 
                 ret.UseRefrast = settings.Professional_UseRefrast;
             }
-			else if(presetType == UICore.Code.PresetType.FL9Basic)
+			else if(presetType == UICore.Code.PresetType.FL9Performance)
 			{
 				ret.forcePreset(new Preset(Preset.Enum.FL9Performance));
 			}
