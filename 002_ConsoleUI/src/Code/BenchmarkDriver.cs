@@ -72,12 +72,12 @@ namespace ConsoleUI.Code
             }
             else if (m_RunAll)
             {
-                var quality = true;
-                // Workload groups are gated by the device's feature level: 10.x enables the third
-                // group, 11.x the fourth and fifth.
-                var developers = m_GraphicsDeviceCaps.DxFeatureLevel.MajorVersion >= 10;
-                var developersAndTechniques = m_GraphicsDeviceCaps.DxFeatureLevel.MajorVersion >= 11;
-                builder.SetInitialXmlRunAllNoDemos(quality, quality, developers, developersAndTechniques, developersAndTechniques);
+                var iceStormExtremeAndUnlimited = true;
+                // Workload groups are gated by the device's feature level: 10.x enables Cloud Gate,
+                // 11.x both Fire Strike presets.
+                var FL10Enabled = m_GraphicsDeviceCaps.DxFeatureLevel.MajorVersion >= 10;
+                var FL11Enabled = m_GraphicsDeviceCaps.DxFeatureLevel.MajorVersion >= 11;
+                builder.SetInitialXmlRunAllNoDemos(iceStormExtremeAndUnlimited, iceStormExtremeAndUnlimited, FL10Enabled, FL11Enabled, FL11Enabled);
                 runBenchmarkDefinition(builder);
             }
             else if (m_InputResultFile != null)
