@@ -157,7 +157,7 @@ namespace Gui
         {
             var c = tabItem.Content as UserControl;
 
-            c.Loaded += (param0, param1) =>
+            c.Loaded += (sender, e) =>
             {
                 if (!tabControl.initialized)
                 {
@@ -579,27 +579,27 @@ namespace Gui
 
             if (preset == PresetType.FL10)
             {
-                isDefaultSettings = SettingsUtils.IsDefaultSettings(SettingsUtils.PREFIX_DX10_SETTINGS) && width == 1280 && height == 720;
+                isDefaultSettings = SettingsUtils.IsDefaultSettings(SettingsUtils.PREFIX_DX10_SETTINGS) && width == Id.FL10_DEFAULT_WIDTH && height == Id.FL10_DEFAULT_HEIGHT;
             }
             else if (preset == PresetType.FL9Performance)
             {
-                isDefaultSettings = SettingsUtils.IsDefaultSettings(SettingsUtils.PREFIX_DX9_SETTINGS) && width == 1280 && height == 720;
+                isDefaultSettings = SettingsUtils.IsDefaultSettings(SettingsUtils.PREFIX_DX9_SETTINGS) && width == Id.FL9_DEFAULT_WIDTH && height == Id.FL9_DEFAULT_HEIGHT;
             }
             else if (preset == PresetType.FL9Extreme)
             {
-                isDefaultSettings = SettingsUtils.IsDefaultSettings(SettingsUtils.PREFIX_DX9_EXTREME_SETTINGS) && width == 1920 && height == 1080;
+                isDefaultSettings = SettingsUtils.IsDefaultSettings(SettingsUtils.PREFIX_DX9_EXTREME_SETTINGS) && width == Id.FL9_EXTREME_DEFAULT_WIDTH && height == Id.FL9_EXTREME_DEFAULT_HEIGHT;
             }
             else if (preset == PresetType.FL9Unlimited)
             {
-                isDefaultSettings = SettingsUtils.IsDefaultSettings(SettingsUtils.PREFIX_DX9_UNLIMITED_SETTINGS) && width == 1280 && height == 720;
+                isDefaultSettings = SettingsUtils.IsDefaultSettings(SettingsUtils.PREFIX_DX9_UNLIMITED_SETTINGS) && width == Id.FL9_UNLIMITED_DEFAULT_WIDTH && height == Id.FL9_UNLIMITED_DEFAULT_HEIGHT;
             }
             else if (preset == PresetType.FL11Performance)
             {
-                isDefaultSettings = SettingsUtils.IsDefaultSettings(SettingsUtils.PREFIX_DX11_SETTINGS) && width == 1920 && height == 1080;
+                isDefaultSettings = SettingsUtils.IsDefaultSettings(SettingsUtils.PREFIX_DX11_SETTINGS) && width == Id.FL11_PERFORMANCE_DEFAULT_WIDTH && height == Id.FL11_PERFORMANCE_DEFAULT_HEIGHT;
             }
             else if (preset == PresetType.FL11Extreme)
             {
-                isDefaultSettings = SettingsUtils.IsDefaultSettings(SettingsUtils.PREFIX_DX11_EXTREME_SETTINGS) && width == 2560 && height == 1440;
+                isDefaultSettings = SettingsUtils.IsDefaultSettings(SettingsUtils.PREFIX_DX11_EXTREME_SETTINGS) && width == Id.FL11_EXTREME_DEFAULT_WIDTH && height == Id.FL11_EXTREME_DEFAULT_HEIGHT;
             }
 
             return isDefaultSettings;
@@ -610,7 +610,7 @@ namespace Gui
             string streamName = "custom";
             Properties.Settings setting = Properties.Settings.Default;
             UiCoreConverter converter = new UiCoreConverter();
-            var settings = (Settings) null;
+            Settings settings = null;
 
             var testSelection = converter.ConvertTestSelection(setting, launchType);
             bool validCustomSettings = false;
@@ -838,9 +838,7 @@ namespace Gui
                         XmlDocument doc = new XmlDocument();
                         var stream = new MemoryStream(SystemInfoHolder.SystemInfo.GetUTF8XML());
                         doc.Load(stream);
-                        var sysInfo = resultXmlBuilder.Xml.GetElementsByTagName("workload");
-                        var sysInfo2 = new Gui.Code.SystemInfo.Configuration(doc, null);
-                        m_ResultTabContent.SystemConfiguration = sysInfo2;
+                        m_ResultTabContent.SystemConfiguration = new Gui.Code.SystemInfo.Configuration(doc, null);
                         m_ResultTabContent.SetMonitoringData(currentRun.MonitoringData);
                     }
                     catch (Exception e)
@@ -953,39 +951,39 @@ namespace Gui
         public void ResetToFL9()
         {
             SettingsUtils.ResetSettingsToDefaults(SettingsUtils.PREFIX_DX9_SETTINGS);
-            m_AdvancedTabContent.SelectResolution(Id.IceStorm, 1280, 720);
+            m_AdvancedTabContent.SelectResolution(Id.IceStorm, Id.FL9_DEFAULT_WIDTH, Id.FL9_DEFAULT_HEIGHT);
         }
 
         public void ResetToFL9Extreme()
         {
             SettingsUtils.ResetSettingsToDefaults(SettingsUtils.PREFIX_DX9_EXTREME_SETTINGS);
-            m_AdvancedTabContent.SelectResolution(Id.IceStorm, 1920, 1080);
+            m_AdvancedTabContent.SelectResolution(Id.IceStorm, Id.FL9_EXTREME_DEFAULT_WIDTH, Id.FL9_EXTREME_DEFAULT_HEIGHT);
         }
 
         public void ResetToFL9Unlimited()
         {
             SettingsUtils.ResetSettingsToDefaults(SettingsUtils.PREFIX_DX9_UNLIMITED_SETTINGS);
-            m_AdvancedTabContent.SelectResolution(Id.IceStorm, 1280, 720);
-            m_AdvancedTabContent.SelectTimeStep(30);
+            m_AdvancedTabContent.SelectResolution(Id.IceStorm, Id.FL9_UNLIMITED_DEFAULT_WIDTH, Id.FL9_UNLIMITED_DEFAULT_HEIGHT);
+            m_AdvancedTabContent.SelectTimeStep(Id.FL9_UNLIMITED_DEFAULT_FIXED_TIMESTEP);
         }
 
 
         public void ResetToFL10()
         {
             SettingsUtils.ResetSettingsToDefaults(SettingsUtils.PREFIX_DX10_SETTINGS);
-            m_AdvancedTabContent.SelectResolution(Id.CloudGate, 1280, 720);
+            m_AdvancedTabContent.SelectResolution(Id.CloudGate, Id.FL10_DEFAULT_WIDTH, Id.FL10_DEFAULT_HEIGHT);
         }
 
         public void ResetToFL11Performance()
         {
             SettingsUtils.ResetSettingsToDefaults(SettingsUtils.PREFIX_DX11_SETTINGS);
-            m_AdvancedTabContent.SelectResolution(Id.FireStrike, 1920, 1080);
+            m_AdvancedTabContent.SelectResolution(Id.FireStrike, Id.FL11_PERFORMANCE_DEFAULT_WIDTH, Id.FL11_PERFORMANCE_DEFAULT_HEIGHT);
         }
 
         public void ResetToFL11Extreme()
         {
             SettingsUtils.ResetSettingsToDefaults(SettingsUtils.PREFIX_DX11_EXTREME_SETTINGS);
-            m_AdvancedTabContent.SelectResolution(Id.FireStrike, 2560, 1440);
+            m_AdvancedTabContent.SelectResolution(Id.FireStrike, Id.FL11_EXTREME_DEFAULT_WIDTH, Id.FL11_EXTREME_DEFAULT_HEIGHT);
         }
 
         public void FeatureLevel_SelectionChanged(object sender, SelectionChangedEventArgs e)

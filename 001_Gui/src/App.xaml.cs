@@ -58,8 +58,7 @@ namespace Gui
 
         private static void InitializeVersion()
         {
-            Assembly ass = Assembly.GetExecutingAssembly();
-            VersionNumbers.Instance.Initialize(ass, false);
+            VersionNumbers.Instance.Initialize(Assembly.GetExecutingAssembly(), false);
         }
 
         private static void InitializeSystemInfo()
@@ -78,8 +77,8 @@ namespace Gui
             // 1 means another copy with the same process name is already running. Any process
             // sharing the executable's name counts.
             String appName = Process.GetCurrentProcess().ProcessName;
-            Process[] appCount = Process.GetProcessesByName(appName);
-            if (appCount.Length > 1)
+            Process[] runningInstances = Process.GetProcessesByName(appName);
+            if (runningInstances.Length > 1)
             {
                 MessageBox.Show("3DMark already running. Please close it and try again.");
                 // Kill ends the process at once, so no later startup step or exit handler runs.
@@ -125,9 +124,8 @@ namespace Gui
                             "Please verify that version 4.22 or newer is installed properly."));
                 }
             }
-            catch (Exception ex)
+            catch (Exception)
             {
-                ex.ToString();
                 SplashHelper.CloseSplashWindow();
                 SimpleErrorHandler.Instance.Handle(
                     new InitializationError(

@@ -424,79 +424,79 @@ namespace Gui
         private void BuildChart()
         {
             // We simple want the whole chart
-            UiDataParameters md = new UiDataParameters();
-            md.EventTypeKeepStart = Minotec.BenchmarkUtility.BenchmarkRunEventArgs.Type.TestLoopStart;
-            md.EventTypeKeepEnd = Minotec.BenchmarkUtility.BenchmarkRunEventArgs.Type.TestLoopEnd;
-            md.contractSkippedTime = true;
-            md.minContractTime = 1;
+            UiDataParameters parameters = new UiDataParameters();
+            parameters.EventTypeKeepStart = Minotec.BenchmarkUtility.BenchmarkRunEventArgs.Type.TestLoopStart;
+            parameters.EventTypeKeepEnd = Minotec.BenchmarkUtility.BenchmarkRunEventArgs.Type.TestLoopEnd;
+            parameters.contractSkippedTime = true;
+            parameters.minContractTime = 1;
 
-            List<WorkloadType> tempWorkl = new List<WorkloadType>();
+            List<WorkloadType> allWorkloads = new List<WorkloadType>();
 
-            md.Workloads = new List<WorkloadType>{
+            parameters.Workloads = new List<WorkloadType>{
                 WorkloadType.DMIceStormGt1U,
                 WorkloadType.DMIceStormGt2U,
                 WorkloadType.DMIceStormPhysicsU,
             };
             // This list collects the workloads of all six result items, 3+3+3+3+4+4 = 20 entries.
             // The promo set is left out because it repeats the Cloud Gate list.
-            tempWorkl.AddRange(md.Workloads);
-            L9ResultU.updateChart(null, GetDefaultCharts(md), GetUiEventsBuilder(md));
+            allWorkloads.AddRange(parameters.Workloads);
+            L9ResultU.updateChart(null, GetDefaultCharts(parameters), GetUiEventsBuilder(parameters));
 
-            md.Workloads = new List<WorkloadType>{
+            parameters.Workloads = new List<WorkloadType>{
                 WorkloadType.DMIceStormGt1X,
                 WorkloadType.DMIceStormGt2X,
                 WorkloadType.DMIceStormPhysicsX
             };
-            tempWorkl.AddRange(md.Workloads);
-            L9ResultX.updateChart(null, GetDefaultCharts(md), GetUiEventsBuilder(md));
+            allWorkloads.AddRange(parameters.Workloads);
+            L9ResultX.updateChart(null, GetDefaultCharts(parameters), GetUiEventsBuilder(parameters));
 
-            md.Workloads = new List<WorkloadType>{
+            parameters.Workloads = new List<WorkloadType>{
                 WorkloadType.DMIceStormGt1,
                 WorkloadType.DMIceStormGt2,
                 WorkloadType.DMIceStormPhysics
             };
-            tempWorkl.AddRange(md.Workloads);
-            L9ResultP.updateChart(null, GetDefaultCharts(md), GetUiEventsBuilder(md));
+            allWorkloads.AddRange(parameters.Workloads);
+            L9ResultP.updateChart(null, GetDefaultCharts(parameters), GetUiEventsBuilder(parameters));
 
-            md.Workloads = new List<WorkloadType> {
+            parameters.Workloads = new List<WorkloadType> {
                 WorkloadType.DMCloudGateGt1,
                 WorkloadType.DMCloudGateGt2,
                 WorkloadType.DMCloudGatePhysics
             };
-            tempWorkl.AddRange(md.Workloads);
-            L10Result.updateChart(null, GetDefaultCharts(md), GetUiEventsBuilder(md));
+            allWorkloads.AddRange(parameters.Workloads);
+            L10Result.updateChart(null, GetDefaultCharts(parameters), GetUiEventsBuilder(parameters));
 
-            md.Workloads = new List<WorkloadType>{
+            parameters.Workloads = new List<WorkloadType>{
                 WorkloadType.DMFireStrikeGt1P,
                 WorkloadType.DMFireStrikeGt2P,
                 WorkloadType.DMFireStrikePhysicsP,
                 WorkloadType.DMFireStrikeCombinedP
             };
-            tempWorkl.AddRange(md.Workloads);
-            L11Result.updateChart(null, GetDefaultCharts(md), GetUiEventsBuilder(md));
+            allWorkloads.AddRange(parameters.Workloads);
+            L11Result.updateChart(null, GetDefaultCharts(parameters), GetUiEventsBuilder(parameters));
 
-            md.Workloads = new List<WorkloadType>{
+            parameters.Workloads = new List<WorkloadType>{
                 WorkloadType.DMFireStrikeGt1X,
                 WorkloadType.DMFireStrikeGt2X,
                 WorkloadType.DMFireStrikePhysicsX,
                 WorkloadType.DMFireStrikeCombinedX
             };
-            tempWorkl.AddRange(md.Workloads);
-            L11XResult.updateChart(null, GetDefaultCharts(md), GetUiEventsBuilder(md));
+            allWorkloads.AddRange(parameters.Workloads);
+            L11XResult.updateChart(null, GetDefaultCharts(parameters), GetUiEventsBuilder(parameters));
 
-            md.Workloads = new List<WorkloadType> {
+            parameters.Workloads = new List<WorkloadType> {
                 WorkloadType.DMCloudGateGt1,
                 WorkloadType.DMCloudGateGt2,
                 WorkloadType.DMCloudGatePhysics
             };
-            PromoResult.updateChart(null, GetDefaultCharts(md), GetUiEventsBuilder(md));
+            PromoResult.updateChart(null, GetDefaultCharts(parameters), GetUiEventsBuilder(parameters));
 
             // From here on, Workloads holds that combined list, so the check below asks whether
             // any data type has data across all six tests.
-            md.Workloads = tempWorkl;
+            parameters.Workloads = allWorkloads;
             
             // update the default chart data to have the needed data
-            List<UiDataType> list = UiDataUtil.GetDataTypesWithData(MonitoringData, md);
+            List<UiDataType> list = UiDataUtil.GetDataTypesWithData(MonitoringData, parameters);
             // When no data type has data, the six result charts are reset with nulls. PromoResult
             // keeps the chart built above.
             if (list == null || list.Count == 0)
@@ -858,7 +858,7 @@ namespace Gui
 
             switch (edition)
             {
-                case (int)Edition.Basic:
+                case (int)EditionEnum.Basic:
                     {
                         PromoResult.Visibility = System.Windows.Visibility.Visible;
                         PromoResult.SceneVersion.Visibility = Visibility.Collapsed;
@@ -873,18 +873,18 @@ namespace Gui
                         ShowTeaserChart();
                         break;
                     }
-                case (int)Edition.Advanced:
+                case (int)EditionEnum.Advanced:
                     {
                         NoResultPanel.Visibility = System.Windows.Visibility.Visible;
                         break;
                     }
-                case (int)Edition.Pro:
+                case (int)EditionEnum.Professional:
                     {
                         OfflineRunDetailsBox.IsEnabled = true;
                         NoResultPanel.Visibility = System.Windows.Visibility.Visible;
                         break;
                     }
-                case (int)Edition.Custom:
+                case (int)EditionEnum.Developer:
                     {
                         OfflineRunDetailsBox.IsEnabled = true;
                         NoResultPanel.Visibility = System.Windows.Visibility.Visible;

@@ -97,15 +97,15 @@ namespace Gui
 
             BenchmarkXmlBuilder builder = new BenchmarkXmlBuilder();
 			// These use the same thresholds as InitDemosAndTests: an index of 3 or more sets
-			// mildCase, and 5 or more sets wildCase. For example, index 4 gives mildCase true and
-			// wildCase false.
-			bool mildCase = ((Gui.Properties.Settings.Default.Developer_FeatureLevelIndex >= 3) ? true : false);
-			bool wildCase = ((Gui.Properties.Settings.Default.Developer_FeatureLevelIndex >= 5) ? true : false);
+			// FL10Enabled, and 5 or more sets FL11Enabled. For example, index 4 gives FL10Enabled
+			// true and FL11Enabled false.
+			bool FL10Enabled = Gui.Properties.Settings.Default.Developer_FeatureLevelIndex >= 3;
+			bool FL11Enabled = Gui.Properties.Settings.Default.Developer_FeatureLevelIndex >= 5;
 
 			if (Gui.Properties.Settings.Default.Developer_SkipDemos)
-				builder.SetInitialXmlRunAllNoDemos(false, false, mildCase, wildCase, false);
+				builder.SetInitialXmlRunAllNoDemos(false, false, FL10Enabled, FL11Enabled, false);
 			else
-				builder.SetInitialXmlRunAll(false, false, mildCase, wildCase, false);
+				builder.SetInitialXmlRunAll(false, false, FL10Enabled, FL11Enabled, false);
 			
 			mainWindow.ExecuteBenchmarkRun(builder, null);
 		}
@@ -388,28 +388,26 @@ namespace Gui
 			Properties.Settings settings = Properties.Settings.Default;
 
 
-			bool wildCase = false;
 			// Ice Storm has no feature-level requirement, so its warning is always cleared.
 			L9ValidationBox.Visibility = Visibility.Hidden;
 
 
-			wildCase = settings.Developer_FeatureLevelIndex >= 5;
-			this.runDuelPerformance.IsEnabled = wildCase;
-			this.SettingsDuel.IsEnabled = wildCase;
+			bool FL11Enabled = settings.Developer_FeatureLevelIndex >= 5;
+			this.runDuelPerformance.IsEnabled = FL11Enabled;
+			this.SettingsDuel.IsEnabled = FL11Enabled;
 			L11ValidationBox.Visibility = Visibility.Hidden;
-			if (!wildCase)
+			if (!FL11Enabled)
 			{
 				this.runDuelPerformance.IsEnabled = false;
 				this.SettingsDuel.IsEnabled = false;
 				L11ValidationBox.Visibility = Visibility.Visible;
 			}
 
-			bool mildCase = false;
-			mildCase = settings.Developer_FeatureLevelIndex >= 3;
-			this.runSlingshot.IsEnabled = mildCase;
-			this.SettingsSlingShot.IsEnabled = mildCase;
+			bool FL10Enabled = settings.Developer_FeatureLevelIndex >= 3;
+			this.runSlingshot.IsEnabled = FL10Enabled;
+			this.SettingsSlingShot.IsEnabled = FL10Enabled;
 			L10ValidationBox.Visibility = Visibility.Hidden;
-			if(!mildCase)
+			if(!FL10Enabled)
 			{
 				this.runSlingshot.IsEnabled = false;
 				this.SettingsSlingShot.IsEnabled = false;
@@ -450,17 +448,17 @@ namespace Gui
 
 
 			// This is called after everything is re-enabled, so level gating is applied afresh.
-			// Basic (0) then disables all tests and shows the upgrade offer, while the paid
+			// Basic then disables all tests and shows the upgrade offer, while the paid
 			// editions and any other value keep the level-based state.
 			InitDemosAndTests();
 
 			switch (edition) 
 			{
-			case 1 :
-			case 2 :
-			case 3 :
+			case (int)EditionEnum.Advanced:
+			case (int)EditionEnum.Professional:
+			case (int)EditionEnum.Developer:
 				break;
-			case 0 :
+			case (int)EditionEnum.Basic:
 				QuickUpgradePanel.Visibility = Visibility.Visible;
 				ScoreHeader.Visibility = Visibility.Visible;
 

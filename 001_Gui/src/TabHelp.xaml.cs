@@ -252,8 +252,8 @@ namespace Gui
         }
 
         /// <summary>
-        /// 0 = basic, 1 = advanced, 2 = professional, 3 = developer. Any other value leaves every
-        /// register control collapsed and the labels unchanged.
+        /// The edition as its EditionEnum number. Any other value leaves every register control
+        /// collapsed and the labels unchanged.
         /// </summary>
         public void InitEdition(int edition) {
             // Everything is hidden and the tooltips are cleared first, so each case only has to
@@ -268,7 +268,7 @@ namespace Gui
             AutoValidate.ToolTip = null;
 
             switch (edition) {
-                case 0:
+                case (int)EditionEnum.Basic:
                     EditionLabel.Content = LocaleSetting.GetLocalizedString("mainWindow.code.editionLabel.basicEdition");
                     RegisterButton.Visibility = Visibility.Visible;
                     RegisterTextBox.Visibility = Visibility.Visible;
@@ -284,7 +284,7 @@ namespace Gui
                     AutoValidate.Visibility = Visibility.Collapsed;
                     AutoValidateLabel.Visibility = Visibility.Collapsed;
                     break;
-                case 1:
+                case (int)EditionEnum.Advanced:
                     EditionLabel.Content = LocaleSetting.GetLocalizedString("mainWindow.code.editionLabel.advancedEdition");
                     UnregisterButton.Visibility = Visibility.Visible;
                     ProductKeyLabel.Text = m_FeatureManager.LicenseKeyString;
@@ -295,7 +295,7 @@ namespace Gui
                     AutoValidate.Visibility = Visibility.Collapsed;
                     AutoValidateLabel.Visibility = Visibility.Collapsed;
                     break;
-                case 2:
+                case (int)EditionEnum.Professional:
                     EditionLabel.Content = LocaleSetting.GetLocalizedString("mainWindow.code.editionLabel.professionalEdition");
                     UnregisterButton.Visibility = Visibility.Visible;
                     ProductKeyLabel.Text = m_FeatureManager.LicenseKeyString;
@@ -305,7 +305,7 @@ namespace Gui
                     AutoValidate.Visibility = Visibility.Visible;
                     AutoValidateLabel.Visibility = Visibility.Visible;
                     break;
-                case 3:
+                case (int)EditionEnum.Developer:
                     EditionLabel.Content = LocaleSetting.GetLocalizedString("mainWindow.code.editionLabel.developerEdition");
                     UnregisterButton.Visibility = Visibility.Visible;
                     ProductKeyLabel.Text = m_FeatureManager.LicenseKeyString;
@@ -326,7 +326,7 @@ namespace Gui
         private void gpuComboBox_Initialized(object sender, EventArgs e)
         {
             ComboBox cb = sender as ComboBox;
-            int items = Properties.Settings.Default.AdapterIndex;
+            int adapterIndex = Properties.Settings.Default.AdapterIndex;
 
             cb.Items.Clear();
             
@@ -344,7 +344,7 @@ namespace Gui
                 cb.Items.Add(item);
             }
 
-            cb.SelectedIndex = items >= 0 && items < cb.Items.Count ? items : 0;
+            cb.SelectedIndex = adapterIndex >= 0 && adapterIndex < cb.Items.Count ? adapterIndex : 0;
         }
 
         private void SystemInfo_Checked(object sender, RoutedEventArgs e)

@@ -32,17 +32,17 @@ namespace Gui
         {
             UICore.Code.BenchmarkXmlBuilder xmlBuilder = new UICore.Code.BenchmarkXmlBuilder();
             // Both flags come from the developer feature-level index. For example, index 4 enables
-            // the game test options but not the particle benchmark, which needs index 5.
-            bool enableGameTestOptions = Gui.Properties.Settings.Default.Developer_FeatureLevelIndex >= 3;
-            bool enableParticalBenchmark = Gui.Properties.Settings.Default.Developer_FeatureLevelIndex >= 5;
+            // Cloud Gate but not Fire Strike, which needs index 5.
+            bool FL10Enabled = Gui.Properties.Settings.Default.Developer_FeatureLevelIndex >= 3;
+            bool FL11Enabled = Gui.Properties.Settings.Default.Developer_FeatureLevelIndex >= 5;
 
             if (Gui.Properties.Settings.Default.Developer_SkipDemos == true)
             {
-                xmlBuilder.SetInitialXmlRunAllNoDemos(false, false, enableGameTestOptions, enableParticalBenchmark, false);
+                xmlBuilder.SetInitialXmlRunAllNoDemos(false, false, FL10Enabled, FL11Enabled, false);
             }
             else
             {
-                xmlBuilder.SetInitialXmlRunAll(false, false, enableGameTestOptions, enableParticalBenchmark, false);
+                xmlBuilder.SetInitialXmlRunAll(false, false, FL10Enabled, FL11Enabled, false);
             }
             mainWindow.ExecuteBenchmarkRun(xmlBuilder, null);
         }

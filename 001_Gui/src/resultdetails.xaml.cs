@@ -187,8 +187,8 @@ namespace Gui
         private void ChartChanged(object sender, RoutedEventArgs e)
         {
             UiDataParameters uiDataParameters = default(UiDataParameters);
-            uiDataParameters.EventTypeKeepStart = new BenchmarkRunEventArgs.Type?(BenchmarkRunEventArgs.Type.TestStarts);
-            uiDataParameters.EventTypeKeepEnd = new BenchmarkRunEventArgs.Type?(BenchmarkRunEventArgs.Type.TestEnds);
+            uiDataParameters.EventTypeKeepStart = BenchmarkRunEventArgs.Type.TestStarts;
+            uiDataParameters.EventTypeKeepEnd = BenchmarkRunEventArgs.Type.TestEnds;
             uiDataParameters.contractSkippedTime = true;
             uiDataParameters.minContractTime = 1.0;
             List<WorkloadType> workloads = new List<WorkloadType>();
@@ -543,8 +543,7 @@ namespace Gui
 
         private void Details_SizeChanged(object sender, SizeChangedEventArgs e)
         {
-            Window window = this;
-            double width = window.ActualWidth;
+            double width = ActualWidth;
             if (width < Details.MinWidth)
             {
                 width = Details.MinWidth;

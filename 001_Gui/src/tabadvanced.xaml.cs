@@ -117,35 +117,35 @@ namespace Gui
             bool FL10Enabled = Properties.Settings.Default.Developer_FeatureLevelIndex >= 3;
             bool FL11Enabled = Properties.Settings.Default.Developer_FeatureLevelIndex >= 5;
 
-            BenchmarkXmlBuilder tempBuilderObject = new BenchmarkXmlBuilder();
+            BenchmarkXmlBuilder builder = new BenchmarkXmlBuilder();
         
             // The skip-demos setting chooses between the two builder variants; the remaining flags
             // are identical in both.
             if (Properties.Settings.Default.Developer_SkipDemos)
             {
-                tempBuilderObject.SetInitialXmlRunAllNoDemos(false, false, FL10Enabled, FL11Enabled, false);
+                builder.SetInitialXmlRunAllNoDemos(false, false, FL10Enabled, FL11Enabled, false);
             }
             else
             {
-                tempBuilderObject.SetInitialXmlRunAll(false, false, FL10Enabled, FL11Enabled, false);
+                builder.SetInitialXmlRunAll(false, false, FL10Enabled, FL11Enabled, false);
             }
 
 
-            mainWindow.ExecuteBenchmarkRun(tempBuilderObject, null);
+            mainWindow.ExecuteBenchmarkRun(builder, null);
         }
 
         private void FeatureButton_Click(object sender, RoutedEventArgs e)
         {
-            var tempObj = (Button)sender;
-            handleActiveButton(tempObj);
+            var button = (Button)sender;
+            handleActiveButton(button);
         }
 
         private void FeatureButtonHover(object sender, RoutedEventArgs e)
         {
-            var tempObj = (Button)sender;
+            var button = (Button)sender;
             // The arrow lives in the button template, so FindName only finds it once the template
             // has been applied.
-            FrameworkElement arrow = (FrameworkElement)tempObj.Template.FindName("arrow", tempObj);
+            FrameworkElement arrow = (FrameworkElement)button.Template.FindName("arrow", button);
          
             // One handler serves MouseEnter and MouseLeave, told apart by RoutedEvent. On leave,
             // the active button keeps its highlight; only inactive buttons are dimmed.
@@ -153,23 +153,23 @@ namespace Gui
             {
                 // The active button gets full-strength arrow and title, while a hovered inactive
                 // one gets the half-strength variants.
-                if (tempObj == _active)
+                if (button == _active)
                 {
                     hideShowArrow(arrow, true, true);
-                    hideShowTitle(tempObj, true, true);
+                    hideShowTitle(button, true, true);
                 }
                 else
                 {
-                    hideShowTitle(tempObj, true, false);
+                    hideShowTitle(button, true, false);
                     hideShowArrow(arrow, true, false);
                 }
             }
             else
             {
-                if (tempObj != _active)
+                if (button != _active)
                 {
                     hideShowArrow(arrow, false);
-                    hideShowTitle(tempObj, false, true);
+                    hideShowTitle(button, false, true);
                 }
             }
         }
@@ -244,7 +244,7 @@ namespace Gui
             // This runs on every show and hide, so the fixed-fps controls follow the off-screen
             // check box whenever panels switch.
             CheckRenderMode();
-            FrameworkElement tempElement;
+            FrameworkElement arrow;
 
             if (show)
             {
@@ -258,9 +258,9 @@ namespace Gui
                 hideShowTitle(target, true, true);
                 
                 //Show target arrow
-                tempElement = (FrameworkElement)target.Template.FindName("arrow", target);
-                if (tempElement != null)
-                hideShowArrow(tempElement, true, true);
+                arrow = (FrameworkElement)target.Template.FindName("arrow", target);
+                if (arrow != null)
+                hideShowArrow(arrow, true, true);
 
                 //Show settings panel
                 hideShowSettingsPanel(getPanel(target), true);
@@ -282,8 +282,8 @@ namespace Gui
                 hideShowTitle(target, false, true);
 
                 //Hide target arrow
-                tempElement = (FrameworkElement)target.Template.FindName("arrow", target);
-                hideShowArrow(tempElement, false);
+                arrow = (FrameworkElement)target.Template.FindName("arrow", target);
+                hideShowArrow(arrow, false);
 
                 //Hide settings panel
                 hideShowSettingsPanel(getPanel(target), false);
@@ -660,7 +660,7 @@ namespace Gui
 
             int currentResIndex = 0;
 
-            var target = (ComboBox)null;
+            ComboBox target = null;
 
             if (workload == Id.IceStorm)
             {
@@ -759,23 +759,23 @@ namespace Gui
             var target = sender as TextBox;
 
             var style = System.Globalization.NumberStyles.AllowLeadingWhite | System.Globalization.NumberStyles.AllowTrailingWhite | System.Globalization.NumberStyles.AllowDecimalPoint;
-            var minFps = 1.0f;
+            var parsedFps = 1.0f;
 
             // Commas become dots so "29,97" parses. The style permits no sign or thousands
             // separator, so "-5" fails and falls through to the character-stripping retry.
             string convertedString = Utils.ConvertCommasToDots(target.Text);
-            bool success = float.TryParse(convertedString, style, System.Globalization.NumberFormatInfo.InvariantInfo, out minFps);
+            bool success = float.TryParse(convertedString, style, System.Globalization.NumberFormatInfo.InvariantInfo, out parsedFps);
             if (!success)
             {
-                // If this retry also fails, minFps is 0 and the clamp below raises it to 1.
-                float.TryParse(Utils.RemoveNonFloatChars(convertedString), style, System.Globalization.NumberFormatInfo.InvariantInfo, out minFps);
+                // If this retry also fails, parsedFps is 0 and the clamp below raises it to 1.
+                float.TryParse(Utils.RemoveNonFloatChars(convertedString), style, System.Globalization.NumberFormatInfo.InvariantInfo, out parsedFps);
             }
             // Clamps to 1..MAX_FPS. For example, "1500" becomes 999 and "0.5" becomes 1.
-            var validFps = Math.Min(Math.Max(1.0f, minFps), (float)MAX_FPS);
+            var validFps = Math.Min(Math.Max(1.0f, parsedFps), (float)MAX_FPS);
 
             // Rewriting Text raises TextChanged again. The second pass parses the already clean
             // value and makes no further change, so the recursion stops after one step.
-            if (!success || validFps != minFps)
+            if (!success || validFps != parsedFps)
             {
                 target.Text = validFps.ToString(System.Globalization.NumberFormatInfo.InvariantInfo);
             }
@@ -888,7 +888,7 @@ namespace Gui
             {
                 CBFixedFps.Visibility = Visibility.Collapsed;
                 LabelFixedFps.Visibility = Visibility.Collapsed;
-                Properties.Settings.Default.Developer_RenderMode = 666;
+                Properties.Settings.Default.Developer_RenderMode = Id.FL9_UNLIMITED_DEFAULT_RENDERMODE;
                 Properties.Settings.Default.IceStorm_EnableFixedFps = true;
                 FixedFps9.IsEnabled = true;
                 FixedFpsDecrease9.IsEnabled = true;
@@ -982,23 +982,23 @@ namespace Gui
 
             // For example, DX11 defaults at 1920x1080 hide the level-11 box, but the same defaults
             // at 2560x1440 keep it showing unless the extreme defaults also match.
-            if (SettingsUtils.IsDefaultSettings(SettingsUtils.PREFIX_DX9_SETTINGS) && IsSelectedResolution(Id.IceStorm, 1280, 720)
+            if (SettingsUtils.IsDefaultSettings(SettingsUtils.PREFIX_DX9_SETTINGS) && IsSelectedResolution(Id.IceStorm, Id.FL9_DEFAULT_WIDTH, Id.FL9_DEFAULT_HEIGHT)
                 ||
-                SettingsUtils.IsDefaultSettings(SettingsUtils.PREFIX_DX9_EXTREME_SETTINGS) && IsSelectedResolution(Id.IceStorm, 1920, 1080)
+                SettingsUtils.IsDefaultSettings(SettingsUtils.PREFIX_DX9_EXTREME_SETTINGS) && IsSelectedResolution(Id.IceStorm, Id.FL9_EXTREME_DEFAULT_WIDTH, Id.FL9_EXTREME_DEFAULT_HEIGHT)
                 ||
-                SettingsUtils.IsDefaultSettings(SettingsUtils.PREFIX_DX9_UNLIMITED_SETTINGS) && IsSelectedResolution(Id.IceStorm, 1280, 720))
+                SettingsUtils.IsDefaultSettings(SettingsUtils.PREFIX_DX9_UNLIMITED_SETTINGS) && IsSelectedResolution(Id.IceStorm, Id.FL9_UNLIMITED_DEFAULT_WIDTH, Id.FL9_UNLIMITED_DEFAULT_HEIGHT))
             {
                 showHideValidationBox(L9ValidationBox, false, 0.35);
             }
 
-            if (SettingsUtils.IsDefaultSettings(SettingsUtils.PREFIX_DX10_SETTINGS) && IsSelectedResolution(Id.CloudGate, 1280, 720))
+            if (SettingsUtils.IsDefaultSettings(SettingsUtils.PREFIX_DX10_SETTINGS) && IsSelectedResolution(Id.CloudGate, Id.FL10_DEFAULT_WIDTH, Id.FL10_DEFAULT_HEIGHT))
             {
                 showHideValidationBox(L10ValidationBox, false, 0.35);
             }
 
-            if (SettingsUtils.IsDefaultSettings(SettingsUtils.PREFIX_DX11_SETTINGS) && IsSelectedResolution(Id.FireStrike, 1920, 1080)
+            if (SettingsUtils.IsDefaultSettings(SettingsUtils.PREFIX_DX11_SETTINGS) && IsSelectedResolution(Id.FireStrike, Id.FL11_PERFORMANCE_DEFAULT_WIDTH, Id.FL11_PERFORMANCE_DEFAULT_HEIGHT)
                 ||
-                SettingsUtils.IsDefaultSettings(SettingsUtils.PREFIX_DX11_EXTREME_SETTINGS) && IsSelectedResolution(Id.FireStrike, 2560, 1440))
+                SettingsUtils.IsDefaultSettings(SettingsUtils.PREFIX_DX11_EXTREME_SETTINGS) && IsSelectedResolution(Id.FireStrike, Id.FL11_EXTREME_DEFAULT_WIDTH, Id.FL11_EXTREME_DEFAULT_HEIGHT))
             {
                 showHideValidationBox(L11ValidationBox, false, 0.35);
             }
@@ -1055,7 +1055,7 @@ namespace Gui
         {
             // The off-screen marker is cleared to 0 before these two runs; the IceStorm run keeps
             // it. The check box is not updated here.
-            if (Properties.Settings.Default.Developer_RenderMode == 666)
+            if (Properties.Settings.Default.Developer_RenderMode == Id.FL9_UNLIMITED_DEFAULT_RENDERMODE)
             {
                 Properties.Settings.Default.Developer_RenderMode = 0;
             }
@@ -1065,7 +1065,7 @@ namespace Gui
 
         private void RunButton_FireStrikeCustom_Click(object sender, EventArgs e)
         {
-            if (Properties.Settings.Default.Developer_RenderMode == 666)
+            if (Properties.Settings.Default.Developer_RenderMode == Id.FL9_UNLIMITED_DEFAULT_RENDERMODE)
             {
                 Properties.Settings.Default.Developer_RenderMode = 0;
             }

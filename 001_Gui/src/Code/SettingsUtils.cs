@@ -62,7 +62,7 @@ namespace Gui.Code
             // for the plain and extreme IceStorm presets; other presets leave it as it is.
             if (prefix == PREFIX_DX9_UNLIMITED_SETTINGS)
             {
-                setting["Developer_RenderMode"] = 666;
+                setting["Developer_RenderMode"] = UICore.Code.Id.FL9_UNLIMITED_DEFAULT_RENDERMODE;
             }
             else if (prefix == PREFIX_DX9_SETTINGS || prefix == PREFIX_DX9_EXTREME_SETTINGS)
             {

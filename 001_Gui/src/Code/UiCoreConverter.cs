@@ -19,7 +19,7 @@ namespace Gui.Code
             ret.Edition = UICore.Code.FeatureManager.getInstance().GetEditionNameLowerCase();
             ret.EnableSystemInfoCollect = settings.Help_ScanSystemInfo;
             ret.EnableSystemInfoMonitor = settings.Help_MonitorSystemInfo;
-            ret.DxgiAdapterLuid = Gui.Utils.SelectedGraphicsDeviceLuid();
+            ret.DxgiAdapterLuid = Utils.SelectedGraphicsDeviceLuid();
 			ret.GpuCount = UICore.Code.SystemInfoHolder.SystemInfo.GetMultiGPUCount();
             // The detected GPU count is kept unless the user entered a positive count. 0 or a
             // negative value means automatic.

@@ -95,13 +95,3 @@ namespace Gui.Code
         }
     }
 }
-
-namespace Gui
-{
-    /// <summary>
-    /// Gui.Code.Utils as callers in the namespace Gui name it.
-    /// </summary>
-    public class Utils : Gui.Code.Utils
-    {
-    }
-}
