@@ -57,8 +57,7 @@ namespace Gui.Code.Monitoring
 
                 if (propertyInfo != null)
                 { 
-                    string s = propertyInfo.Name;
-                    RaisePropertyChanged(s);
+                    RaisePropertyChanged(propertyInfo.Name);
                 }
             }
         }

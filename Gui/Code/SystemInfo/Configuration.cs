@@ -252,8 +252,8 @@ namespace Gui.Code.SystemInfo
         /// </summary>
         private string ExtractAndFormatDouble(XmlNode node, string key, string suffix)
         {
-            var testFloat = XmlUtils.ExtractDouble(node, key, true);
-            return testFloat <= 0 ? "" : testFloat + suffix;
+            var value = XmlUtils.ExtractDouble(node, key, true);
+            return value <= 0 ? "" : value + suffix;
         }
 
         /// <summary>
