@@ -682,7 +682,7 @@ namespace Gui
             }
 
             var builder = new BenchmarkXmlBuilder();
-            builder.SetMinimialInitialXml();
+            builder.SetMinimalInitialXml();
             builder.AppendCustomWorkloadSelection(testSelection, streamName);
             
             builder.ValidCustomSettings = validCustomSettings;

@@ -253,7 +253,7 @@ namespace UICore.Code
         public void SetInitialXmlRunIceStormPerformance(bool runDemo, string preset)
         {
 
-            SetMinimialInitialXml();
+            SetMinimalInitialXml();
 
             if (runDemo)
                 this.AppendSelectedWorkloadElement(Id.L9DemoP, preset);
@@ -267,7 +267,7 @@ namespace UICore.Code
         public void SetInitialXmlRunIceStormExtreme(bool runDemo, string preset)
         {
 
-            SetMinimialInitialXml();
+            SetMinimalInitialXml();
 
             if (runDemo)
                 this.AppendSelectedWorkloadElement(Id.L9DemoX, preset);
@@ -281,7 +281,7 @@ namespace UICore.Code
         public void SetInitialXmlRunIceStormUnlimited(bool runDemo, string preset)
         {
 
-            SetMinimialInitialXml();
+            SetMinimalInitialXml();
 
             if (runDemo)
                 this.AppendSelectedWorkloadElement(Id.L9DemoU, preset);
@@ -295,7 +295,7 @@ namespace UICore.Code
         public void SetInitialXmlRunCloudGate(bool runDemo, string preset)
         {
 
-            SetMinimialInitialXml();
+            SetMinimalInitialXml();
 
             if (runDemo)
                 this.AppendSelectedWorkloadElement(Id.L10Demo, preset);
@@ -309,7 +309,7 @@ namespace UICore.Code
         public void SetInitialXmlRunFireStrikePerformance(bool runDemo, string preset)
         {
 
-            SetMinimialInitialXml();
+            SetMinimalInitialXml();
 
             if (runDemo)
                 this.AppendSelectedWorkloadElement(Id.L11DemoP, preset);
@@ -324,7 +324,7 @@ namespace UICore.Code
         public void SetInitialXmlRunFireStrikeExtreme(bool runDemo, string preset)
         {
 
-            SetMinimialInitialXml();
+            SetMinimalInitialXml();
 
             if (runDemo)
                 this.AppendSelectedWorkloadElement(Id.L11DemoX, preset);
@@ -337,7 +337,7 @@ namespace UICore.Code
         }
 
         /// <summary>
-        /// Loas the build-specific definition xml.
+        /// Loads the build-specific definition xml.
         /// </summary>
         /// <param name="path">Full path to the definition xml file.</param>
         public void LoadInitialXmlFile(string path)
@@ -358,7 +358,7 @@ namespace UICore.Code
         /// <summary>
         /// Creates an initial default xml for the graphics test
         /// </summary>
-        public XmlDocument SetMinimialInitialXml()
+        public XmlDocument SetMinimalInitialXml()
         {
             xml = new XmlDocument();
 

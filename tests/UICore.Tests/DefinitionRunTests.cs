@@ -164,7 +164,7 @@ namespace UICore.Tests
             adapter["DedicatedVideoMemory"].InnerText = "8589934592";
             var caps = new GraphicsDeviceCaps(0, adapter);
             var builder = new BenchmarkXmlBuilder();
-            var definition = builder.SetMinimialInitialXml();
+            var definition = builder.SetMinimalInitialXml();
 
             builder.SetDefaultOrCustomSettings(new Settings { DxgiAdapterLuid = caps.DxgiAdapterLuid });
 
