@@ -412,8 +412,7 @@ namespace Gui
 			EditionTitle.NormalizeTransformGroup();
 			EditionTitle.RenderTransformOrigin = new Point(0.5, 0.5);
 			
-            int size = (int)this.Window.Width / 3;
-            size = 400;
+            int size = 400;
 
             int xOffset = 0;
 
@@ -787,7 +786,7 @@ namespace Gui
                 SetPleaseWait(false);
                 
                 Settings s = args.Result as Settings;
-                if (s == null || (s != null && s.LaunchType != LaunchType.FrameOutput))
+                if (s == null || s.LaunchType != LaunchType.FrameOutput)
                 {
             		this.m_ResultTabContent.SetHasResult(true, true);
 

@@ -98,9 +98,6 @@ namespace Gui
                     createGridItem(GridCenter, processor.CodeName, "cpuCodeName", false, 0);
                     createGridItem(GridCenter, returnCombinedValue(processor.MaxClockFrequency, processor.StockClockFrequency), "cpuClockFrequency", false, 0);
                     createGridItem(GridCenter, returnCombinedValue(processor.CoreCount.ToString(), processor.ThreadCount.ToString()), "cpuCoreCount", false, 0);
-                    foreach (Core core in processor.Cores)
-                    {
-                    }
                     createGridItem(GridCenter, processor.Package, "cpuPackage", false, 0);
                     createGridItem(GridCenter, processor.Instructions, "cpuInstructions", false, 0);
                     createGridItem(GridCenter, processor.ManufacturingProcess, "cpuManufacturingProcess", false, 0);
